@@ -30,3 +30,27 @@ var horizon = Sized(new AirHorizonUI());
 horizon.Pitch = 10;
 horizon.Roll = 20;
 Save(horizon, "AirHorizonUI");
+
+var arrowWheel = Sized(new ArrowWheelUI());
+arrowWheel.Roll = 45;
+arrowWheel.Distance = 125.5f;
+Save(arrowWheel, "ArrowWheelUI");
+
+var bigArrowWheel = Sized(new BigArrowWheelUI());
+bigArrowWheel.Roll = 250;
+bigArrowWheel.Distance = 38.2f;
+Save(bigArrowWheel, "BigArrowWheelUI");
+
+var tachometer = Sized(new Solribex.Apresentacao.Graficos.Maui.Georeferencing.TachometerUI());
+tachometer.MinLimit = 30;
+tachometer.MaxLimit = 80;
+tachometer.Percentage = 65;
+Save(tachometer, "TachometerUI");
+
+var velocimetro = Sized(new Solribex.Apresentacao.Graficos.Maui.Georeferencing.VelocimetroUI());
+velocimetro.VelocidadeAtual = 23.6f;
+Save(velocimetro, "VelocimetroUI");
+
+var tank = Sized(new TankSpreaderUI(), 300, 400);
+tank.TankCurrent = 100;
+Save(tank, "TankSpreaderUI");

@@ -9,6 +9,7 @@ using Solribex.Drawing.Presentation.Maui;
 using Solribex.Mathematics.Model.Drawing;
 using Color = Microsoft.Maui.Graphics.Color;
 using MauiSolribexColor = Solribex.Mathematics.Model.Drawing.Color;
+using Component = Solribex.Drawing.Presentation.Component;
 
 namespace Solribex.Apresentacao.Graficos.Maui
 {

@@ -1,0 +1,25 @@
+using Solribex.Apresentacao.Graficos.Maui;
+using static Solribex.Apresentacao.Graficos.Tests.Painter;
+
+namespace Solribex.Apresentacao.Graficos.Tests;
+
+public class TankSpreaderUITests
+{
+    [Fact]
+    public void TheTankIsFilledToTheCurrentAmountOverItsSize()
+    {
+        var tank = Sized(new TankSpreaderUI());
+        tank.TankCurrent = 75;
+        using (var half = Paint(tank))
+        {
+            Assert.True(Near(half.GetPixel(100, 130), 120, 151, 32));
+            Assert.False(Near(half.GetPixel(100, 70), 120, 151, 32));
+        }
+
+        tank.TankSize = 100;
+        tank.TankColor = Colors.Red;
+        using var threeQuarters = Paint(tank);
+        Assert.True(Near(threeQuarters.GetPixel(100, 80), 255, 0, 0));
+        Assert.Equal(Colors.Red, tank.TankColor);
+    }
+}
