@@ -3,6 +3,8 @@
 using SkiaSharp;
 using Solribex.Apresentacao.Graficos.Maui;
 using Solribex.Drawing.Presentation.Maui;
+using Solribex.Mathematics.Model.GeoMapping;
+using Solribex.Mathematics.Model.Geometry.DoublePrecision;
 
 string output = args.Length > 0 ? args[0] : "output";
 Directory.CreateDirectory(output);
@@ -30,3 +32,17 @@ var horizon = Sized(new AirHorizonUI());
 horizon.Pitch = 10;
 horizon.Roll = 20;
 Save(horizon, "AirHorizonUI");
+
+// A field and its guidance lines, each shape map a layer; the field is recoloured.
+var guide = Sized(new Solribex.Apresentacao.Graficos.Maui.Guide.GuideUI { BackgroundColor = Colors.White });
+guide.ShapeMaps = new System.Collections.ObjectModel.ObservableCollection<ShapeMap>();
+guide.ShapeMaps.Add(new ShapeMap(new PolygonShape(new Polygon2D(
+    new(-47.060, -22.010), new(-47.040, -22.006), new(-47.036, -22.024), new(-47.058, -22.028)))));
+guide.ShapeMaps.Add(new ShapeMap(
+    new PolyLineShape(Enumerable.Range(0, 6).Select(i => new PolyLine2D(
+        new(-47.0575 + i * 0.004, -22.0285), new(-47.0585 + i * 0.004, -22.0055))).ToArray()),
+    new PointShape(new(-47.048, -22.017))));
+guide.SelectLayer(0);
+guide.ChageColorSelectedLayer(Colors.SaddleBrown);
+guide.Centralize();
+Save(guide, "GuideUI");
