@@ -3,6 +3,8 @@
 using SkiaSharp;
 using Solribex.Apresentacao.Graficos.Maui;
 using Solribex.Drawing.Presentation.Maui;
+using Solribex.Mathematics.Model.GeoMapping;
+using Solribex.Mathematics.Model.Geometry.DoublePrecision;
 
 string output = args.Length > 0 ? args[0] : "output";
 Directory.CreateDirectory(output);
@@ -30,3 +32,29 @@ var horizon = Sized(new AirHorizonUI());
 horizon.Pitch = 10;
 horizon.Roll = 20;
 Save(horizon, "AirHorizonUI");
+
+var map = Sized(new MapUI());
+map.SetVehiclePosition(30, 20, 60);
+map.ConfigureImplement(24, 6, SKColors.DeepSkyBlue);
+for (int i = 1; i <= 12; i++)
+    map.AddPoint(new Point(30 - 4 * i * Math.Sin(Math.PI / 3), 20 - 4 * i * Math.Cos(Math.PI / 3)), SKColors.LimeGreen, 3);
+map.AddPoint(new Point(55, 45), SKColors.Red, 6);
+map.ZoomIn();
+map.CenterView();
+Save(map, "MapUI");
+
+// A point, a polyline and a polygon, X longitude and Y latitude in degrees.
+ShapeMap Field(double lon, double lat) => new(
+    new PointShape(new(lon, lat)),
+    new PolyLineShape(new PolyLine2D(new(lon - 0.004, lat - 0.003), new(lon, lat - 0.001), new(lon + 0.004, lat - 0.003))),
+    new PolygonShape(new Polygon2D(new(lon - 0.003, lat + 0.001), new(lon + 0.003, lat + 0.001), new(lon + 0.002, lat + 0.004), new(lon - 0.002, lat + 0.004))));
+
+var shapefiles = Sized(new ShapefileMapUI());
+shapefiles.LoadShapefile(Field(-47.06, -22.9));
+shapefiles.LoadShapefile(Field(-47.05, -22.905));
+shapefiles.Centralize();
+Save(shapefiles, "ShapefileMapUI");
+
+var staticShapefile = Sized(new StaticShapefileMapUI());
+staticShapefile.ShapeMap = Field(-47.06, -22.9);
+Save(staticShapefile, "StaticShapefileMapUI");
