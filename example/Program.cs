@@ -30,3 +30,29 @@ var horizon = Sized(new AirHorizonUI());
 horizon.Pitch = 10;
 horizon.Roll = 20;
 Save(horizon, "AirHorizonUI");
+
+var scale = Sized(new ScaleComponentUI { BackgroundColor = Colors.White }, 300, 80);
+scale.FontSize = 16;
+scale.ScaleWidth = 200;
+scale.ScaleHeight = 12;
+Save(scale, "ScaleComponentUI");
+
+var dashboard = Sized(new DashboardUI(), 800, 480);
+dashboard.Rpm = 18;
+dashboard.Speed = 42;
+dashboard.FuelLevel = 15;
+dashboard.Temperature = 86;
+dashboard.RunningHours = 1234;
+dashboard.IsNeutral = true;
+dashboard.IsOperatorOnSeat = true;
+dashboard.IsDoorOpen = true;
+dashboard.IsAirConditionerOn = true;
+dashboard.IsLeftSuspensionAtMaximumPressure = true;
+dashboard.IsLowBeamButtonLightOn = true;
+dashboard.IsHazardLightButtonLightOn = true;
+dashboard.IsHazardLightButtonPressed = true;
+dashboard.LeftSignCommand = new Command(pressed => Console.WriteLine($"left sign: {pressed}"));
+Save(dashboard, "DashboardUI");
+// A tap on the left sign button, where the first frame placed it, then the frame after it.
+dashboard.Touch(10 + 38, 396 + 38);
+Save(dashboard, "DashboardUI");
