@@ -81,13 +81,23 @@ namespace Solribex.Drawing.Application.Screens.DoublePrecision
     /// </summary>
     public sealed class ScreenView
     {
-        private (double MinX, double MinY, double MaxX, double MaxY)? pendingFit;
+        private (double MinX, double MinY, double MaxX, double MaxY, double Scale)? pendingFit;
+        private double scale = 1;
 
         public double CenterX { get; set; }
 
         public double CenterY { get; set; }
 
-        public double Scale { get; set; } = 1;
+        /// <summary>Pixels per world unit.</summary>
+        public double Scale
+        {
+            get => scale;
+            set
+            {
+                scale = value;
+                pendingFit = null;
+            }
+        }
 
         public double Rotation { get; set; }
 
@@ -97,7 +107,10 @@ namespace Solribex.Drawing.Application.Screens.DoublePrecision
 
         public float Height { get; private set; } = 1;
 
-        /// <summary>Sets the viewport size in pixels and applies a fit asked for before the size was known.</summary>
+        /// <summary>
+        /// Sets the viewport size in pixels. A fit asked for before the size was known takes its scale
+        /// now, times any zoom since.
+        /// </summary>
         public void Resize(float width, float height)
         {
             Width = Math.Max(width, 1);
@@ -105,23 +118,28 @@ namespace Solribex.Drawing.Application.Screens.DoublePrecision
             if (pendingFit is { } fit)
             {
                 pendingFit = null;
-                Fit(fit.MinX, fit.MinY, fit.MaxX, fit.MaxY);
+                scale = FitScale(fit.MinX, fit.MinY, fit.MaxX, fit.MaxY) * scale / fit.Scale;
             }
         }
 
-        public void Zoom(double factor) => Scale *= factor;
+        public void Zoom(double factor) => scale *= factor;
 
         /// <summary>Centres the box and scales it to fill nine tenths of the viewport (at the next Resize if none came yet).</summary>
         public void Fit(double minX, double minY, double maxX, double maxY)
         {
             CenterX = (minX + maxX) / 2;
             CenterY = (minY + maxY) / 2;
-            double width = maxX - minX, height = maxY - minY;
-            if (width <= 0 && height <= 0)
+            if (maxX - minX <= 0 && maxY - minY <= 0)
                 return;
-            Scale = 0.9 * Math.Min(width > 0 ? Width / width : double.MaxValue, height > 0 ? Height / height : double.MaxValue);
+            Scale = FitScale(minX, minY, maxX, maxY);
             if (Width <= 1 && Height <= 1)
-                pendingFit = (minX, minY, maxX, maxY);
+                pendingFit = (minX, minY, maxX, maxY, scale);
+        }
+
+        private double FitScale(double minX, double minY, double maxX, double maxY)
+        {
+            double width = maxX - minX, height = maxY - minY;
+            return 0.9 * Math.Min(width > 0 ? Width / width : double.MaxValue, height > 0 ? Height / height : double.MaxValue);
         }
 
         private double Focal => Math.Max(Width, Height);
