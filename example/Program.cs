@@ -30,3 +30,32 @@ var horizon = Sized(new AirHorizonUI());
 horizon.Pitch = 10;
 horizon.Roll = 20;
 Save(horizon, "AirHorizonUI");
+
+// A live chart: a bound buffer of readings and a few marked points; one more reading arrives.
+var readings = new Solribex.Apresentacao.Graficos.Graficos.CircularBuffer<float>(120);
+for (int i = 0; i < 119; i++)
+    readings.Add(20 + 5 * MathF.Sin(i / 8f) + i / 30f);
+var chart = Sized(new GraficoXYUI { Width = 120, XAxisLabel = "tempo (s)", YAxisLabel = "temperatura (°C)" });
+chart.ValuesToDrawList = readings;
+chart.PointsToDrawList = new Solribex.Apresentacao.Graficos.Graficos.CircularBuffer<
+    Solribex.Mathematics.Model.Geometry.SinglePrecision.Point2D>(8) { new(10, 25.3f), new(60, 16f), new(100, 28f) };
+readings.Add(30);
+Save(chart, "GraficoXYUI");
+
+// GNSS fixes scattered around a point, in metres north and east of it.
+static Solribex.Mathematics.Model.Geographic.Position2D Fix(double north, double east)
+{
+    const double degreesPerMetre = 180 / (Math.PI * 6371000);
+    return new(new(-22.01 + north * degreesPerMetre), new(-47.05 + east * degreesPerMetre));
+}
+var target = Sized(new TargetComponentUI { NumberOfCircles = 4, TargetRadius = 2, PointRadius = 5 });
+foreach (var (north, east) in new[] { (0.4, 0.3), (-0.5, 0.6), (0.2, -0.9), (-0.3, -0.2), (1.2, 0.5), (-0.9, -0.4) })
+    target.PositionsToDrawList.Add(Fix(north, east));
+Save(target, "TargetComponentUI");
+
+// The same fixes and two far ones: only the 4 nearest within the radius get a dot.
+var kdTarget = Sized(new TargetComponentKDTreeUI { PointRadius = 5, CantidadeDePontosEmTarget = 4 });
+foreach (var (north, east) in new[] { (0.4, 0.3), (-0.5, 0.6), (0.2, -0.9), (-0.3, -0.2), (1.2, 0.5), (-0.9, -0.4), (4, 4), (-4, -4) })
+    kdTarget.PositionsToDrawList.Add(Fix(north, east));
+kdTarget.ZoomIn();
+Save(kdTarget, "TargetComponentKDTreeUI");

@@ -8,6 +8,7 @@ using Solribex.Drawing.Presentation;
 using Solribex.Drawing.Presentation.Maui;
 using Solribex.Mathematics.Model.Geometry.SinglePrecision;
 using static Solribex.Apresentacao.Graficos.Graficos.GraficoXY;
+using Component = Solribex.Drawing.Presentation.Component;
 
 namespace Solribex.Apresentacao.Graficos.Maui
 {

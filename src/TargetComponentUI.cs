@@ -6,6 +6,7 @@ using Solribex.Drawing.Engine.SkiaSharp.Screens.DoublePrecision;
 using Solribex.Drawing.Presentation;
 using Solribex.Drawing.Presentation.Maui;
 using Solribex.Mathematics.Model.Geographic;
+using Component = Solribex.Drawing.Presentation.Component;
 
 namespace Solribex.Apresentacao.Graficos.Maui
 {
