@@ -1,78 +1,54 @@
-using System.Collections.ObjectModel;
-using SkiaSharp;
-using Solribex.Apresentacao.Graficos.Maui.Guide;
-using Solribex.Mathematics.Model.Algebra.SinglePrecision;
+using Solribex.Apresentacao.Graficos.Maui;
+using Solribex.Mathematics.Model.Dimensions.PlaneAngle;
+using Solribex.Mathematics.Model.Geographic;
 using Solribex.Mathematics.Model.GeoMapping;
 using Solribex.Mathematics.Model.Geometry.DoublePrecision;
+using static Solribex.Apresentacao.Graficos.Tests.MapaUITests;
 using static Solribex.Apresentacao.Graficos.Tests.Painter;
-using Color = Solribex.Mathematics.Model.Drawing.Color;
 
 namespace Solribex.Apresentacao.Graficos.Tests;
 
 public class GuideUITests
 {
-    // 0.01° square of longitude (X) and latitude (Y).
-    private static ShapeMap Square() => new(new PolygonShape(new Polygon2D(
-        new(-47.02, -22.01), new(-47.01, -22.01), new(-47.01, -22.00), new(-47.02, -22.00))));
-
-    private static GuideUI Guide(params ShapeMap[] maps)
+    [Fact]
+    public void TelemetryShapeMapAndVehicleShowAtTheirPlacesAndHeading()
     {
         var guide = Sized(new GuideUI { BackgroundColor = Colors.White });
-        guide.ShapeMaps = new ObservableCollection<ShapeMap>();
-        foreach (ShapeMap map in maps)
-            guide.ShapeMaps.Add(map);
-        guide.Centralize();
-        return guide;
-    }
+        guide.LoadTelemetria();
+        // A polygon around the telemetry: the fit centres its box, where the vehicle stands.
+        guide.ShapeMap = new ShapeMap(new PolygonShape(new Polygon2D(
+            new(-22.6063, 63.9912), new(-22.6053, 63.9912), new(-22.6053, 63.9919), new(-22.6063, 63.9919))));
+        guide.VehiclePosition = new Position2D(new ArcDegree(63.99155), new ArcDegree(-22.6058));
+        guide.VehicleAngleCompas = new ArcDegree(90);
 
-    private static bool Shaded(SKColor pixel) => pixel.Red < 230 || pixel.Green < 230 || pixel.Blue < 230;
-
-    [Fact]
-    public void EachAddedShapeMapIsALayerOfItsOwnColourAndTheSelectedOneIsRecoloured()
-    {
-        // The fit spans 0.015° over 180 px: the square covers x 10..130, the line lies at x 190.
-        var guide = Guide(Square(), new ShapeMap(new PolyLineShape(new PolyLine2D(new(-47.005, -22.01), new(-47.005, -22.00)))));
-        Assert.NotEqual(guide.GetLayerColor(0), guide.GetLayerColor(1));
-        Assert.Null(guide.GetLayerColor(2));
-        using (var before = Paint(guide))
-        {
-            SKColor line = before.GetPixel(190, 100), square = before.GetPixel(40, 100);
-            Assert.True(Near(line, guide.GetLayerColor(1).Value.Red, guide.GetLayerColor(1).Value.Green, guide.GetLayerColor(1).Value.Blue, 40));
-            Assert.True(Shaded(square) && !Near(square, line.Red, line.Green, line.Blue, 40));
-            Assert.False(Shaded(before.GetPixel(160, 100)));
-        }
-
-        guide.SelectLayer(0);
-        guide.ChageColorSelectedLayer(Colors.Red);
-        Assert.Equal(new Color(255, 0, 0), guide.GetLayerColor(0));
-        using var after = Paint(guide);
-        SKColor recoloured = after.GetPixel(40, 100);
-        Assert.True(recoloured.Red > 230 && recoloured.Green < 200 && recoloured.Green == recoloured.Blue);
+        using var bitmap = Paint(guide);
+        Assert.True(Count(bitmap, 255, 128, 0) > 200);
+        Assert.True(Near(bitmap.GetPixel(15, 100), 185, 210, 240)); // the plain polygon over white
+        Assert.True(Near(bitmap.GetPixel(110, 100), 20, 140, 40));  // the vehicle points east, to the right
+        Assert.False(Near(bitmap.GetPixel(100, 88), 20, 140, 40));
     }
 
     [Fact]
-    public void ZoomMoveAndPerspectiveChangeWhereTheLayersAreDrawn()
+    public void NavigationModeCentresTheVehicleAndTurnsItsHeadingUp()
     {
-        // Fitted, the square covers 10..190 on both axes.
-        var guide = Guide(Square());
-        using (var fitted = Paint(guide))
-            Assert.True(Shaded(fitted.GetPixel(30, 100)));
+        var guide = Sized(new GuideUI { BackgroundColor = Colors.White });
+        // A line running 22 m north of the vehicle.
+        guide.ShapeMap = new ShapeMap(new PolyLineShape(new PolyLine2D(new(-22.6058, 63.9915), new(-22.6058, 63.9917))));
+        guide.SetVehiclePositionAndAngle(new Position2D(new ArcDegree(63.9915), new ArcDegree(-22.6058)), new ArcDegree(90));
+        guide.VehicleOnCenter = true;
 
-        guide.Zoom(0.5f); // 55..145
-        using (var zoomed = Paint(guide))
-            Assert.True(!Shaded(zoomed.GetPixel(30, 100)) && Shaded(zoomed.GetPixel(60, 100)));
+        using var bitmap = Paint(guide);
+        Assert.True(Near(bitmap.GetPixel(100, 88), 20, 140, 40));
+        // Heading east up, north lies to the left.
+        Assert.True(Near(bitmap.GetPixel(50, 100), 0, 90, 200, 30));
+        Assert.True(Near(bitmap.GetPixel(100, 50), 255, 255, 255));
+    }
 
-        guide.Move(new Vector2D(60, 0)); // x 115..205
-        using (var moved = Paint(guide))
-            Assert.True(!Shaded(moved.GetPixel(60, 100)) && Shaded(moved.GetPixel(180, 100)) && Shaded(moved.GetPixel(160, 62)));
-
-        // Tilted at 60°, the far (top) edge comes down to about y 81.
-        guide.PerpectiveMode();
-        using (var tilted = Paint(guide))
-            Assert.True(!Shaded(tilted.GetPixel(160, 62)) && Shaded(tilted.GetPixel(160, 100)));
-
-        guide.PerpectiveMode();
-        using var top = Paint(guide);
-        Assert.True(Shaded(top.GetPixel(160, 62)));
+    [Fact]
+    public void CentralizeWithNothingToCentreOnThrowsButTheBindingIgnoresIt()
+    {
+        var guide = Sized(new GuideUI());
+        Assert.Throws<InvalidOperationException>(guide.Centralize);
+        guide.CentralizeVehicle = true;
     }
 }
