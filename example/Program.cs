@@ -3,6 +3,11 @@
 using SkiaSharp;
 using Solribex.Apresentacao.Graficos.Maui;
 using Solribex.Drawing.Presentation.Maui;
+using Solribex.Mathematics.Model.Dimensions.Length;
+using Solribex.Mathematics.Model.Dimensions.PlaneAngle;
+using Color = Solribex.Mathematics.Model.Drawing.Color;
+using Paint = Solribex.Mathematics.Model.Drawing.Paint;
+using Solribex.Mathematics.Model.Geographic;
 
 string output = args.Length > 0 ? args[0] : "output";
 Directory.CreateDirectory(output);
@@ -30,3 +35,18 @@ var horizon = Sized(new AirHorizonUI());
 horizon.Pitch = 10;
 horizon.Roll = 20;
 Save(horizon, "AirHorizonUI");
+
+// A field near (-22, -47.9); offsets in metres east and north of it.
+static Position2D Field(double east, double north) => new(new ArcDegree(-22 + north / ArcDegree.EarthRadius * 180 / Math.PI),
+    new ArcDegree(-47.9 + east / ArcDegree.EarthRadius * 180 / Math.PI));
+
+var mapaShape = Sized(new MapaShapeUI());
+mapaShape.AddVehicle(12, 4);
+mapaShape.AddVehicle(6, 3);
+mapaShape.SetVehiclePositionAndHeading(Field(-30, -35), new ArcDegree(45), 0);
+mapaShape.PontoA = Field(-45, -45);
+mapaShape.PontoB = Field(45, 45);
+mapaShape.SetSelectedVehiclePositionAndHeading(Field(20, 5), new ArcDegree(90));
+mapaShape.SetManobra(new Metre(15), new Paint(new Color(0, 120, 255)), Field(45, 20), ArcDegree.Zero, true);
+mapaShape.VistaAerea();
+Save(mapaShape, "MapaShapeUI");

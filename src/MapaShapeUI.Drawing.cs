@@ -12,6 +12,7 @@ using Solribex.Mathematics.Model.Dimensions.PlaneAngle;
 using Solribex.Mathematics.Model.Drawing;
 using Solribex.Mathematics.Model.Geographic;
 using Solribex.Mathematics.Model.Geometry.SinglePrecision;
+using Paint = Solribex.Mathematics.Model.Drawing.Paint;
 
 namespace Solribex.Apresentacao.Graficos.Maui
 {
