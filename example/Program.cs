@@ -64,18 +64,18 @@ tank.TankCurrent = 100;
 Save(tank, "TankSpreaderUI");
 
 // A field and its guidance lines, each shape map a layer; the field is recoloured.
-var guide = Sized(new Solribex.Apresentacao.Graficos.Maui.Guide.GuideUI { BackgroundColor = Colors.White });
-guide.ShapeMaps = new System.Collections.ObjectModel.ObservableCollection<ShapeMap>();
-guide.ShapeMaps.Add(new ShapeMap(new PolygonShape(new Polygon2D(
+var shapeGuide = Sized(new Solribex.Apresentacao.Graficos.Maui.Guide.GuideUI { BackgroundColor = Colors.White });
+shapeGuide.ShapeMaps = new System.Collections.ObjectModel.ObservableCollection<ShapeMap>();
+shapeGuide.ShapeMaps.Add(new ShapeMap(new PolygonShape(new Polygon2D(
     new(-47.060, -22.010), new(-47.040, -22.006), new(-47.036, -22.024), new(-47.058, -22.028)))));
-guide.ShapeMaps.Add(new ShapeMap(
+shapeGuide.ShapeMaps.Add(new ShapeMap(
     new PolyLineShape(Enumerable.Range(0, 6).Select(i => new PolyLine2D(
         new(-47.0575 + i * 0.004, -22.0285), new(-47.0585 + i * 0.004, -22.0055))).ToArray()),
     new PointShape(new(-47.048, -22.017))));
-guide.SelectLayer(0);
-guide.ChageColorSelectedLayer(Colors.SaddleBrown);
-guide.Centralize();
-Save(guide, "GuideUI");
+shapeGuide.SelectLayer(0);
+shapeGuide.ChageColorSelectedLayer(Colors.SaddleBrown);
+shapeGuide.Centralize();
+Save(shapeGuide, "Guide.GuideUI");
 
 var map = Sized(new MapUI());
 map.SetVehiclePosition(30, 20, 60);
@@ -180,16 +180,16 @@ guide.VehicleAngleCompas = new(45);
 Save(guide, "GuideUI");
 
 // A field near (-22, -47.9); offsets in metres east and north of it.
-static Position2D Field(double east, double north) => new(new ArcDegree(-22 + north / ArcDegree.EarthRadius * 180 / Math.PI),
+static Position2D FieldPosition(double east, double north) => new(new ArcDegree(-22 + north / ArcDegree.EarthRadius * 180 / Math.PI),
     new ArcDegree(-47.9 + east / ArcDegree.EarthRadius * 180 / Math.PI));
 
 var mapaShape = Sized(new MapaShapeUI());
 mapaShape.AddVehicle(12, 4);
 mapaShape.AddVehicle(6, 3);
-mapaShape.SetVehiclePositionAndHeading(Field(-30, -35), new ArcDegree(45), 0);
-mapaShape.PontoA = Field(-45, -45);
-mapaShape.PontoB = Field(45, 45);
-mapaShape.SetSelectedVehiclePositionAndHeading(Field(20, 5), new ArcDegree(90));
-mapaShape.SetManobra(new Metre(15), new Paint(new Color(0, 120, 255)), Field(45, 20), ArcDegree.Zero, true);
+mapaShape.SetVehiclePositionAndHeading(FieldPosition(-30, -35), new ArcDegree(45), 0);
+mapaShape.PontoA = FieldPosition(-45, -45);
+mapaShape.PontoB = FieldPosition(45, 45);
+mapaShape.SetSelectedVehiclePositionAndHeading(FieldPosition(20, 5), new ArcDegree(90));
+mapaShape.SetManobra(new Metre(15), new Paint(new Color(0, 120, 255)), FieldPosition(45, 20), ArcDegree.Zero, true);
 mapaShape.VistaAerea();
 Save(mapaShape, "MapaShapeUI");
