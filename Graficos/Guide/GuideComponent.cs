@@ -14,13 +14,6 @@ namespace Solribex.Apresentacao.Graficos.Guide
     /// </summary>
     public class GuideComponent : SinglePrecisionComponent
     {
-        private const float PointRadius = 4;
-
-        private static readonly Color[] Palette =
-        {
-            new(0, 150, 0), new(0, 90, 220), new(230, 120, 0), new(160, 0, 180), new(200, 0, 0), new(0, 160, 160)
-        };
-
         private readonly ScreenView view = new();
         private readonly List<Layer> layers = new();
         private int selectedLayer = -1;
@@ -43,7 +36,7 @@ namespace Solribex.Apresentacao.Graficos.Guide
 
         public void AddShapeMap(GeometryData geometryData)
         {
-            layers.Add(new Layer(geometryData, Palette[layers.Count % Palette.Length]));
+            layers.Add(new Layer(geometryData, GeometryData.LayerColors[layers.Count % GeometryData.LayerColors.Length]));
             InvalidateDraw();
         }
 
@@ -112,21 +105,7 @@ namespace Solribex.Apresentacao.Graficos.Guide
         {
             view.Resize(screen.Width, screen.Height);
             foreach (Layer layer in layers)
-            {
-                Color color = layer.Color;
-                var fill = new Paint(new Color(90, color.Red, color.Green, color.Blue));
-                var line = new Paint(color, 2, true);
-                foreach (Polygon2D polygon in layer.Data.Polygons)
-                {
-                    var pixels = polygon.Select(view.ToScreen).ToArray();
-                    screen.DrawPolygon(pixels, fill);
-                    screen.DrawPolygon(pixels, line);
-                }
-                foreach (PolyLine2D polyLine in layer.Data.PolyLines)
-                    screen.DrawPolyline(polyLine.Select(view.ToScreen), line);
-                foreach (Point2D point in layer.Data.Points)
-                    screen.DrawCircle(view.ToScreen(point), PointRadius, new Paint(color));
-            }
+                layer.Data.Draw(screen, view, layer.Color);
         }
 
         private sealed class Layer
