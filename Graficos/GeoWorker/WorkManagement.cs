@@ -2,12 +2,14 @@ using System.ComponentModel;
 using Solribex.Apresentacao.Graficos.Graficos;
 using Solribex.Apresentacao.Graficos.GeoWorker.Types;
 using Solribex.Apresentacao.Graficos.GeoWorker.WorkerSettings;
+using Solribex.Apresentacao.Graficos.Guide;
 using Solribex.Drawing.Application;
 using Solribex.Drawing.Application.Screens.DoublePrecision;
 using Solribex.Drawing.Application.Screens.SinglePrecision;
 using Solribex.Drawing.Presentation;
 using Solribex.Mathematics.Model.Drawing;
 using Solribex.Mathematics.Model.GeoMapping;
+using Solribex.Mathematics.Model.Geometry.DoublePrecision;
 using Solribex.Mathematics.Model.Geometry.SinglePrecision;
 using Solribex.Presentation.View;
 using Pixel = Solribex.Mathematics.Model.Geometry.SinglePrecision.Point2D;
@@ -134,7 +136,7 @@ namespace Solribex.Apresentacao.Graficos.GeoWorker
         private WorldPoint Middle()
         {
             var points = Worker.Shapes.Where(graph => graph.Shape is not null)
-                .SelectMany(graph => Part(graph.Shape).Corners.Select(point => Place(graph, point)))
+                .SelectMany(graph => Part(graph.Shape).Data.AllPoints().Select(point => Place(graph, point)))
                 .Concat(Worker.DeviceWorkings.Select(device => device.Position.ToMetres())).ToList();
             return points.Count == 0
                 ? new WorldPoint(View.CenterX, View.CenterY)
@@ -183,9 +185,9 @@ namespace Solribex.Apresentacao.Graficos.GeoWorker
             var line = new Paint(ShapeColor, 2, true);
             foreach (WorldPoint[] polygon in part.Polygons)
                 screen.DrawPolygon(polygon.Select(point => Place(graph, point)), new Paint(ShapeFillColor));
-            foreach (WorldPoint[] polyline in part.Lines)
+            foreach (PolyLine2D polyline in part.Data.PolyLines)
                 screen.DrawPolyline(polyline.Select(point => Place(graph, point)), line);
-            foreach (WorldPoint point in part.Points)
+            foreach (WorldPoint point in part.Data.Points)
                 screen.Pixels.DrawCircle(View.ToScreen(Place(graph, point)), 4, new Paint(ShapeColor));
             if (!Worker.DrawShapeEdges)
                 return;
@@ -211,10 +213,8 @@ namespace Solribex.Apresentacao.Graficos.GeoWorker
 
             WorldPoint position = device.Position.ToMetres();
             double heading = device.Heading.Value;
-            Pixel at = View.ToScreen(position), ahead = View.ToScreen(Place(position, heading, 0, 1));
-            Pixel side = View.ToScreen(Place(position, heading, 1, 0));
-            float scale = MathF.Sqrt((side.X - at.X) * (side.X - at.X) + (side.Y - at.Y) * (side.Y - at.Y));
-            float screenHeading = MathF.Atan2(ahead.X - at.X, at.Y - ahead.Y) * 180 / MathF.PI;
+            Pixel at = View.ToScreen(position);
+            (float scale, float screenHeading) = View.Local(position, heading);
             bool working = device.Sections.Take(sections).Any(on => on);
             VehicleSymbol.DrawImplement(screen.Pixels, at, screenHeading, (float)(length / 2) * scale, (float)width * scale,
                 (float)depth * scale, SectionColors(device),
@@ -355,28 +355,17 @@ namespace Solribex.Apresentacao.Graficos.GeoWorker
         {
             public ShapePart(ShapeMap shape)
             {
-                foreach (Shape item in shape.Shapes)
-                {
-                    if (item is PointShape point)
-                        Points.Add(Geo.DegreesToMetres(point.Point));
-                    else if (item is PolyLineShape polyLine)
-                        Lines.AddRange(polyLine.PolyLines.Select(line => line.Select(Geo.DegreesToMetres).ToArray()));
-                    else if (item is PolygonShape polygon)
-                        Polygons.AddRange(polygon.Polygons.Select(ring => ring.Select(Geo.DegreesToMetres).ToArray()));
-                }
+                Data = DataConverter.ShapeMapToGeometryData(shape);
+                Polygons = Data.Polygons.Select(ring => ring.ToArray()).ToList();
                 Vertices = new KdTree<(int, int)>(Polygons.SelectMany((ring, polygon) => ring.Select((_, index) => (polygon, index))),
                     corner => Polygons[corner.Item1][corner.Item2]);
             }
 
-            public List<WorldPoint> Points { get; } = new();
+            public GeometryData Data { get; }
 
-            public List<WorldPoint[]> Lines { get; } = new();
-
-            public List<WorldPoint[]> Polygons { get; } = new();
+            public List<WorldPoint[]> Polygons { get; }
 
             public KdTree<(int Polygon, int Index)> Vertices { get; }
-
-            public IEnumerable<WorldPoint> Corners => Points.Concat(Lines.SelectMany(line => line)).Concat(Polygons.SelectMany(ring => ring));
         }
     }
 }

@@ -41,16 +41,10 @@ namespace Solribex.Apresentacao.Graficos.Graficos
 
         internal void Draw(IDoublePrecisionScreen screen)
         {
-            ScreenView view = screen.View;
-            double angle = Heading * Math.PI / 180, sin = Math.Sin(angle), cos = Math.Cos(angle);
-            Pixel at = view.ToScreen(Position);
+            Pixel at = screen.View.ToScreen(Position);
             // The heading and the implement's width as the view shows them, rotated or tilted.
-            Pixel ahead = view.ToScreen(Position.X + 10 * sin, Position.Y + 10 * cos);
-            float heading = (float)(Math.Atan2(ahead.X - at.X, at.Y - ahead.Y) * 180 / Math.PI);
-            double half = implementWidth / 2;
-            Pixel left = view.ToScreen(Position.X - half * cos, Position.Y + half * sin);
-            Pixel right = view.ToScreen(Position.X + half * cos, Position.Y - half * sin);
-            float width = MathF.Sqrt((right.X - left.X) * (right.X - left.X) + (right.Y - left.Y) * (right.Y - left.Y));
+            (float scale, float heading) = screen.View.Local(Position, Heading);
+            float width = (float)implementWidth * scale;
 
             ISinglePrecisionScreen pixels = screen.Pixels;
             VehicleSymbol.DrawImplement(pixels, at, heading, SymbolSize * 0.6f, width, SymbolSize / 4f, sections, Outline);

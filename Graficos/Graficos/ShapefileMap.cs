@@ -40,7 +40,7 @@ namespace Solribex.Apresentacao.Graficos.Graficos
             var all = layers.SelectMany(layer => layer.Data.AllPoints()).ToList();
             if (all.Count == 0)
                 return;
-            View.Fit(all.Min(point => point.X), all.Min(point => point.Y), all.Max(point => point.X), all.Max(point => point.Y));
+            View.Fit(all);
             InvalidateDraw();
         }
 

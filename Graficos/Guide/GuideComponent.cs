@@ -65,8 +65,7 @@ namespace Solribex.Apresentacao.Graficos.Guide
             if (points.Count == 0)
                 return;
             view.Resize(ScreenWidth, ScreenHeight);
-            view.Fit(points.Min(point => point.X), points.Min(point => point.Y),
-                points.Max(point => point.X), points.Max(point => point.Y));
+            view.Fit(points);
             InvalidateDraw();
         }
 

@@ -269,7 +269,7 @@ namespace Solribex.Apresentacao.Graficos.MapaShape
             {
                 WorldPoint point = manobra.Position.ToMetres();
                 at = view.ToScreen(point);
-                (scale, angle) = Local(point, manobra.Angle.Value);
+                (scale, angle) = view.Local(point, manobra.Angle.Value);
             }
             float size = (float)manobra.Size.Value * scale, radius = size * 0.25f, side = manobra.Direita ? 1 : -1;
             var shaft = new List<Point2D> { new(0, size / 2) };

@@ -119,8 +119,7 @@ namespace Solribex.Apresentacao.Graficos.MapaShape
             view.Tilt = 0;
             var points = Positions().Select(Geo.ToMetres).Concat(editableLayer?.SelectMany(shape => shape) ?? []).ToList();
             if (points.Count > 0)
-                view.Fit(points.Min(point => point.X) - FitMargin, points.Min(point => point.Y) - FitMargin,
-                    points.Max(point => point.X) + FitMargin, points.Max(point => point.Y) + FitMargin);
+                view.Fit(points, FitMargin);
         }
 
         public void VistaAerea()
@@ -201,21 +200,6 @@ namespace Solribex.Apresentacao.Graficos.MapaShape
                 DrawVehicle(screen, vehicle, vehicle == selected);
         }
 
-        /// <summary>
-        /// Pixels per metre across the screen at <paramref name="point"/>, and the on-screen angle
-        /// (clockwise from up) of the world <paramref name="heading"/> there.
-        /// </summary>
-        private (float Scale, float Heading) Local(WorldPoint point, double heading)
-        {
-            double rotation = view.Rotation * Math.PI / 180, radians = heading * Math.PI / 180;
-            Point2D at = view.ToScreen(point);
-            // One metre that runs to the right on screen: the tilt does not foreshorten it.
-            Point2D right = view.ToScreen(point.X + Math.Cos(rotation), point.Y - Math.Sin(rotation));
-            Point2D ahead = view.ToScreen(point.X + Math.Sin(radians), point.Y + Math.Cos(radians));
-            return (MathF.Sqrt((right.X - at.X) * (right.X - at.X) + (right.Y - at.Y) * (right.Y - at.Y)),
-                MathF.Atan2(ahead.X - at.X, at.Y - ahead.Y) * 180 / MathF.PI);
-        }
-
         private void DrawAt(ISinglePrecisionScreen screen, Position2D position, ImageWrapper image, Rectangle2D rectangle)
         {
             Point2D at = view.ToScreen(position.ToMetres());
@@ -227,7 +211,7 @@ namespace Solribex.Apresentacao.Graficos.MapaShape
             if (vehicle?.Position is null)
                 return;
             WorldPoint point = vehicle.Position.ToMetres();
-            (float scale, float heading) = Local(point, vehicle.Heading);
+            (float scale, float heading) = view.Local(point, vehicle.Heading);
             // Far out the symbol keeps a legible size, the implement in proportion.
             scale = Math.Max(scale, MinVehiclePixels / VehicleLength);
             Point2D at = view.ToScreen(point);

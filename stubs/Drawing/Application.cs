@@ -136,6 +136,11 @@ namespace Solribex.Drawing.Application.Screens.DoublePrecision
                 pendingFit = (minX, minY, maxX, maxY, scale);
         }
 
+        /// <summary>Fits the box around <paramref name="points"/>, grown by <paramref name="margin"/> on each side.</summary>
+        public void Fit(IReadOnlyCollection<WorldPoint> points, double margin = 0) =>
+            Fit(points.Min(point => point.X) - margin, points.Min(point => point.Y) - margin,
+                points.Max(point => point.X) + margin, points.Max(point => point.Y) + margin);
+
         private double FitScale(double minX, double minY, double maxX, double maxY)
         {
             double width = maxX - minX, height = maxY - minY;
@@ -156,6 +161,21 @@ namespace Solribex.Drawing.Application.Screens.DoublePrecision
         }
 
         public Point2D ToScreen(WorldPoint point) => ToScreen(point.X, point.Y);
+
+        /// <summary>
+        /// At <paramref name="point"/>, for something facing the world bearing <paramref name="heading"/>
+        /// (degrees clockwise from north): the pixels per world unit across it, and the on-screen angle
+        /// it faces, in degrees clockwise from up.
+        /// </summary>
+        public (float Scale, float Heading) Local(WorldPoint point, double heading)
+        {
+            double radians = heading * Math.PI / 180, sin = Math.Sin(radians), cos = Math.Cos(radians);
+            Point2D at = ToScreen(point);
+            Point2D ahead = ToScreen(point.X + sin, point.Y + cos);
+            Point2D side = ToScreen(point.X + cos, point.Y - sin);
+            return (MathF.Sqrt((side.X - at.X) * (side.X - at.X) + (side.Y - at.Y) * (side.Y - at.Y)),
+                MathF.Atan2(ahead.X - at.X, at.Y - ahead.Y) * 180 / MathF.PI);
+        }
 
         public WorldPoint ToWorld(float px, float py)
         {
