@@ -182,7 +182,8 @@ namespace Solribex.Apresentacao.Graficos
         {
             Point2D center = At(x, y);
             float radius = DialRadius * scale;
-            screen.DrawArc(center, radius, 135, 270, new Paint(Grey, 3 * scale, true));
+            var dial = new Dial(screen, center, radius, max);
+            screen.DrawArc(center, radius, Dial.AngleAt(0), Dial.AngleAt(1) - Dial.AngleAt(0), new Paint(Grey, 3 * scale, true));
             int count = GraduationsAmount;
             int labelStep = Math.Max(1, (count - 1) / 6);
             var tick = new Paint(White, 2 * scale, true);
@@ -190,25 +191,17 @@ namespace Solribex.Apresentacao.Graficos
             for (int i = 0; i < count && count > 1; i++)
             {
                 bool major = i % labelStep == 0;
-                float angle = 135 + 270f * i / (count - 1);
-                screen.DrawLine(Polar(center, radius, angle), Polar(center, radius * (major ? 0.85f : 0.92f), angle), tick);
+                float angle = Dial.AngleAt((float)i / (count - 1));
+                screen.DrawLine(dial.At(angle, radius), dial.At(angle, radius * (major ? 0.85f : 0.92f)), tick);
                 if (major)
-                    screen.DrawText($"{(double)max * i / (count - 1):0}", Polar(center, radius * 0.72f, angle), label);
+                    screen.DrawText($"{(double)max * i / (count - 1):0}", dial.At(angle, radius * 0.72f), label);
             }
 
-            float needle = 135 + 270 * (max > 0 ? Math.Clamp((float)value / max, 0, 1) : 0);
-            screen.DrawPolygon(new[]
-            {
-                Polar(center, radius * 0.88f, needle), Polar(center, radius * 0.045f, needle + 90),
-                Polar(center, radius * 0.15f, needle + 180), Polar(center, radius * 0.045f, needle - 90)
-            }, new Paint(Needle));
+            dial.Needle(value, Needle);
             screen.DrawCircle(center, radius * 0.07f, new Paint(Grey));
-            screen.DrawText($"{value}", Polar(center, radius * 0.5f, 90), new Paint(White, 1, false, radius * 0.22f));
-            screen.DrawText(unit, Polar(center, radius * 0.72f, 90), new Paint(Grey, 1, false, radius * 0.11f));
+            screen.DrawText($"{value}", dial.At(90, radius * 0.5f), new Paint(White, 1, false, radius * 0.22f));
+            screen.DrawText(unit, dial.At(90, radius * 0.72f), new Paint(Grey, 1, false, radius * 0.11f));
         }
-
-        private static Point2D Polar(Point2D center, float radius, float degrees) => new(
-            center.X + radius * MathF.Cos(degrees * MathF.PI / 180), center.Y + radius * MathF.Sin(degrees * MathF.PI / 180));
 
         /// <summary>A vertical bar filled to value of max, with a mark at the threshold.</summary>
         private void DrawGauge(ISinglePrecisionScreen screen, float x, string name, string text, int value, int max,

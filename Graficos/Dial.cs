@@ -2,11 +2,11 @@ using Solribex.Drawing.Application.Screens.SinglePrecision;
 using Solribex.Mathematics.Model.Drawing;
 using Solribex.Mathematics.Model.Geometry.SinglePrecision;
 
-namespace Solribex.Apresentacao.Graficos.Georeferencing
+namespace Solribex.Apresentacao.Graficos
 {
     /// <summary>
-    /// The face of a round dial whose scale runs clockwise over 270°, from 0 at the bottom left to
-    /// its maximum at the bottom right, with bands, marks, labels and a needle on it.
+    /// A round dial whose scale runs clockwise over 270°, from 0 at the bottom left to its maximum at
+    /// the bottom right, with bands, marks, labels and a needle on it.
     /// </summary>
     internal sealed class Dial
     {
@@ -17,22 +17,31 @@ namespace Solribex.Apresentacao.Graficos.Georeferencing
         private readonly Point2D center;
         private readonly float radius;
 
-        /// <summary>Draws the empty face on <paramref name="screen"/>.</summary>
-        public Dial(ISinglePrecisionScreen screen, float maximum)
+        public Dial(ISinglePrecisionScreen screen, Point2D center, float radius, float maximum)
         {
             this.screen = screen;
+            this.center = center;
+            this.radius = radius;
             this.maximum = maximum;
-            center = new Point2D(screen.Width / 2, screen.Height / 2);
-            radius = Math.Min(screen.Width, screen.Height) / 2 * 0.95f;
-            screen.DrawCircle(center, radius, new Paint(new Color(30, 30, 30)));
-            screen.DrawCircle(center, radius, new Paint(Ink, Math.Max(1, radius * 0.02f), true));
         }
 
-        /// <summary>The angle of a value, held to the scale: degrees clockwise from three o'clock.</summary>
-        private float AngleOf(float value) =>
-            StartAngle + SweepAngle * (maximum > 0 ? Math.Clamp(value / maximum, 0, 1) : 0);
+        /// <summary>A dial filling <paramref name="screen"/>, its empty face drawn.</summary>
+        public static Dial Face(ISinglePrecisionScreen screen, float maximum)
+        {
+            float radius = Math.Min(screen.Width, screen.Height) / 2 * 0.95f;
+            var dial = new Dial(screen, new Point2D(screen.Width / 2, screen.Height / 2), radius, maximum);
+            screen.DrawCircle(dial.center, radius, new Paint(new Color(30, 30, 30)));
+            screen.DrawCircle(dial.center, radius, new Paint(Ink, Math.Max(1, radius * 0.02f), true));
+            return dial;
+        }
 
-        private Point2D At(float angle, float distance) => new(
+        /// <summary>The angle at a <paramref name="fraction"/> of the scale, held to it: degrees clockwise from three o'clock.</summary>
+        public static float AngleAt(float fraction) => StartAngle + SweepAngle * Math.Clamp(fraction, 0, 1);
+
+        /// <summary>The angle of a value, held to the scale.</summary>
+        public float AngleOf(float value) => AngleAt(maximum > 0 ? value / maximum : 0);
+
+        public Point2D At(float angle, float distance) => new(
             center.X + distance * MathF.Cos(angle * MathF.PI / 180), center.Y + distance * MathF.Sin(angle * MathF.PI / 180));
 
         /// <summary>A coloured stretch of the scale from <paramref name="from"/> to <paramref name="to"/>.</summary>

@@ -36,7 +36,7 @@ namespace Solribex.Apresentacao.Graficos.Georeferencing
 
         protected override void Draw(ISinglePrecisionScreen screen)
         {
-            var dial = new Dial(screen, 100);
+            var dial = Dial.Face(screen, 100);
             dial.Band(minLimit, maxLimit, new Color(0, 170, 0));
             dial.Scale();
             dial.Mark(minLimit, new Color(255, 190, 0));

@@ -45,7 +45,7 @@ namespace Solribex.Apresentacao.Graficos.Georeferencing
 
         protected override void Draw(ISinglePrecisionScreen screen)
         {
-            var dial = new Dial(screen, VelocidadeMaxima);
+            var dial = Dial.Face(screen, VelocidadeMaxima);
             var amber = new Color(255, 190, 0);
             dial.Band(0, VelocidadeMinima, amber);
             dial.Scale();
