@@ -13,9 +13,7 @@ namespace Solribex.Apresentacao.Graficos.Graficos
     /// </summary>
     public class ScaleComponent : DoublePrecisionComponent
     {
-        private const int Segments = 4;
         private static readonly Color Dark = new(0, 0, 0);
-        private static readonly Color Light = new(255, 255, 255);
 
         private float fontSize;
         private float scaleWidth;
@@ -56,11 +54,7 @@ namespace Solribex.Apresentacao.Graficos.Graficos
             float left = (screen.Width - scaleWidth) / 2;
             float top = (screen.Height - fontSize * 1.4f - scaleHeight) / 2;
             float barTop = top + fontSize * 1.4f;
-            float segment = scaleWidth / Segments;
-            for (int i = 0; i < Segments; i++)
-                pixels.DrawRectangle(new Rectangle2D(left + i * segment, barTop, segment, scaleHeight),
-                    new Paint(i % 2 == 0 ? Dark : Light));
-            pixels.DrawRectangle(new Rectangle2D(left, barTop, scaleWidth, scaleHeight), new Paint(Dark, 1, true));
+            ScaleBar.Draw(pixels, new Rectangle2D(left, barTop, scaleWidth, scaleHeight));
 
             float middle = barTop + scaleHeight / 2;
             WorldPoint start = screen.View.ToWorld(left, middle), end = screen.View.ToWorld(left + scaleWidth, middle);

@@ -50,7 +50,6 @@ namespace Solribex.Apresentacao.Graficos.Relatorio
         private static readonly Color SemLeitura = new(150, 150, 150);
         private static readonly Color Contorno = new(60, 60, 60);
         private static readonly Color Preto = new(0, 0, 0);
-        private static readonly Color Branco = new(255, 255, 255);
 
         private readonly IImageFactory imageFactory;
         private readonly List<Camada> camadas = new();
@@ -139,7 +138,7 @@ namespace Solribex.Apresentacao.Graficos.Relatorio
             var pontos = camadas.SelectMany(camada => camada.Formas).SelectMany(forma => forma).ToList();
             if (pontos.Count == 0)
                 return false;
-            View.Fit(pontos.Min(p => p.X), pontos.Min(p => p.Y), pontos.Max(p => p.X), pontos.Max(p => p.Y));
+            View.Fit(pontos);
             InvalidateDraw();
             return true;
         }
@@ -262,15 +261,11 @@ namespace Solribex.Apresentacao.Graficos.Relatorio
                 new Paint(Preto, 1, false, 12), TextAlign.Left);
         }
 
-        /// <summary>A bar of alternate black and white quarters along the bottom, with ticks at both ends.</summary>
+        /// <summary>The scale bar along the bottom, with ticks at both ends.</summary>
         private static void DrawBarra(ISinglePrecisionScreen screen, float width, float height, float thickness)
         {
-            const int Segmentos = 4;
-            float top = height - thickness, segmento = width / Segmentos;
-            for (int i = 0; i < Segmentos; i++)
-                screen.DrawRectangle(new Rectangle2D(i * segmento, top, segmento, thickness), new Paint(i % 2 == 0 ? Preto : Branco));
+            ScaleBar.Draw(screen, new Rectangle2D(0.5f, height - thickness, width - 1, thickness - 0.5f));
             var traco = new Paint(Preto, 1, true);
-            screen.DrawRectangle(new Rectangle2D(0.5f, top, width - 1, thickness - 0.5f), traco);
             screen.DrawLine(new Point2D(0.5f, 0), new Point2D(0.5f, height), traco);
             screen.DrawLine(new Point2D(width - 0.5f, 0), new Point2D(width - 0.5f, height), traco);
         }
