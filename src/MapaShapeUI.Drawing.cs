@@ -101,7 +101,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
         public static readonly BindableProperty InvalidateDrawBooleanProperty = BindableProperty.Create(nameof(InvalidateDrawBoolean),
         typeof(bool),
         typeof(MapaShapeUI),
-        null,
+        true,
         BindingMode.TwoWay,
         propertyChanged: InvalidateDrawBooleanPropertyChanged);
 
@@ -479,8 +479,8 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
         public void VistaAerea()
         {
-            // Navigation mode is switched off before the overhead view is set up.
-            MapaComponent.SetNavigationMode(false);
+            // Navigation mode is switched off through the property, so the bound value and the drawing agree.
+            NavigationMode = false;
             MapaComponent.VistaAerea();
         }
 

@@ -188,6 +188,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 nameof(ShowUpText),
                 typeof(bool),
                 typeof(TankSpreaderUI),
+                true,
                 defaultBindingMode: BindingMode.TwoWay,
                 propertyChanged: OnShowUpTextChanged);
 
@@ -229,6 +230,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 nameof(ShowDownText),
                 typeof(bool),
                 typeof(TankSpreaderUI),
+                true,
                 defaultBindingMode: BindingMode.TwoWay,
                 propertyChanged: OnShowDownTextChanged);
 
@@ -661,12 +663,11 @@ namespace Solribex.Apresentacao.Graficos.Maui
             }
             else if (e.PropertyName == nameof(TankColor))
             {
-                // Only red, green and blue are read back. Alpha on tankSpreader's colour is not
-                // passed to the MAUI Color here.
                 TankColor = new Microsoft.Maui.Graphics.Color(
                     tankSpreader.TankColor.Red,
                     tankSpreader.TankColor.Green,
-                    tankSpreader.TankColor.Blue);
+                    tankSpreader.TankColor.Blue,
+                    tankSpreader.TankColor.Alpha);
             }
             else if (e.PropertyName == nameof(ShowUpText))
             {

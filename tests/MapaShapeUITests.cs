@@ -15,10 +15,15 @@ public class MapaShapeUITests
     public void VehiclesAreDrawnWhereTheyAreAndSelectingOneUpdatesTheBoundHeadingAndPosition()
     {
         var map = Sized(new MapaShapeUI());
+        Paint(map).Dispose();
+        int repaints = 0;
+        map.SurfaceInvalidated += (_, _) => repaints++;
+        map.InvalidateDrawBoolean = false;
         map.AddVehicle(3, 2);
         map.AddVehicle(3, 2);
         map.SetVehiclePositionAndHeading(At(-4, 0), new ArcDegree(30), 0);
         map.SetVehiclePositionAndHeading(At(4, 0), new ArcDegree(90), 1);
+        Assert.Equal(0, repaints);
         Assert.Equal(1, map.SelectedVehicleIndex);
 
         map.SelectedVehicleIndex = 0;
@@ -46,6 +51,12 @@ public class MapaShapeUITests
         using var navigation = Paint(map);
         Assert.True(Near(navigation.GetPixel(100, 75), 255, 140, 0));
         Assert.True(Near(navigation.GetPixel(40, 100), 0, 150, 0));
+
+        map.VistaAerea();
+        map.NavigationMode = true;
+        using var again = Paint(map);
+        // Turned again: A, 4 m north of the vehicle that heads east, is to its left at the overhead view's scale.
+        Assert.True(Near(again.GetPixel(62, 100), 0, 150, 0));
     }
 
     [Fact]

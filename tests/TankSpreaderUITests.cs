@@ -17,9 +17,16 @@ public class TankSpreaderUITests
         }
 
         tank.TankSize = 100;
-        tank.TankColor = Colors.Red;
+        tank.TankColor = Color.FromRgba(255, 0, 0, 128);
         using var threeQuarters = Paint(tank);
         Assert.True(Near(threeQuarters.GetPixel(100, 80), 255, 0, 0));
-        Assert.Equal(Colors.Red, tank.TankColor);
+        Assert.Equal(Color.FromRgba(255, 0, 0, 128), tank.TankColor);
+    }
+
+    [Fact]
+    public void WithoutTheUpTextTheTankStartsAtTheTop()
+    {
+        using var picture = Paint(Sized(new TankSpreaderUI { ShowUpText = false, TankCurrent = 75 }));
+        Assert.True(Near(picture.GetPixel(100, 90), 120, 151, 32));
     }
 }

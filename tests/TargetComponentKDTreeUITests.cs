@@ -24,6 +24,11 @@ public class TargetComponentKDTreeUITests
         target.CantidadeDePontosEmTarget = 2;
         using var nearest = Paint(target);
         Assert.True(Dot(nearest, 120, 100) && Dot(nearest, 80, 100) && !Dot(nearest, 100, 50) && !Dot(nearest, 100, 150));
+
+        // 10 circles: fully zoomed out, 10 m to the edge.
+        target.NumberOfCircles = 10;
+        using var tenCircles = Paint(target);
+        Assert.True(Dot(tenCircles, 110, 100));
     }
 
     [Fact]

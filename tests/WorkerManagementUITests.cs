@@ -64,6 +64,10 @@ public class WorkerManagementUITests
         using var after = Paint(map);
         Assert.True(Near(before.GetPixel(7, 185), 68, 165, 44));
         Assert.False(Near(after.GetPixel(7, 185), 68, 165, 44));
+
+        map.Controllers = null;
+        using var cleared = Paint(map);
+        Assert.True(Near(cleared.GetPixel(7, 185), 68, 165, 44));
     }
 
     [Fact]

@@ -292,7 +292,7 @@ namespace Solribex.Apresentacao.Graficos.GeoWorker
         private List<(string, Color)> TelemetryLines()
         {
             var lines = new List<(string, Color)>();
-            if (telemetryController is not DeviceController controller)
+            if (telemetryController is not DeviceController controller || !Worker.Controllers.Contains(controller))
                 return lines;
             var groups = new (bool Show, Readings Readings, Color Color)[]
             {

@@ -46,7 +46,7 @@ namespace Solribex.Apresentacao.Graficos.Graficos
         /// <summary>The control's TargetRadius: the same radius as <see cref="SetTargetRadius"/>.</summary>
         public void SetRadius(float radius) => SetTargetRadius(radius);
 
-        public void SetNumberOfCircles(int numberOfCircles)
+        public virtual void SetNumberOfCircles(int numberOfCircles)
         {
             this.numberOfCircles = numberOfCircles;
             InvalidateDraw();

@@ -19,6 +19,13 @@ namespace Solribex.Apresentacao.Graficos.Graficos
         {
         }
 
+        /// <summary>A new circle count is also the radius, fully zoomed out.</summary>
+        public override void SetNumberOfCircles(int numberOfCircles)
+        {
+            base.SetNumberOfCircles(numberOfCircles);
+            SetTargetRadius(numberOfCircles);
+        }
+
         /// <summary>The most positions drawn; -1: all within the radius.</summary>
         public int CantidadeMaxDePontosEmTarget
         {
