@@ -171,7 +171,7 @@ foreach (var faixa in mapa.GetDadosParaHistogramaAllTelemetriaPontoal())
     Console.WriteLine($"MapaUI points {faixa.Minimo}-{faixa.Maximo}: {faixa.Quantidade}");
 Save(mapa, "MapaUI");
 
-var guide = Sized(new GuideUI { BackgroundColor = Colors.WhiteSmoke });
+var guide = Sized(new GuideUI { BackgroundColor = Colors.WhiteSmoke, VehicleVisibility = true });
 guide.LoadTelemetria();
 guide.ShapeMap = new ShapeMap(
     new PolygonShape(new Polygon2D(new(-22.6063, 63.9912), new(-22.6053, 63.9912), new(-22.6053, 63.9919), new(-22.6063, 63.9919))),

@@ -68,10 +68,19 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 			downloadButtonUI.OnPropertyChanged(nameof(GraficoXY));
 
-			// A chart bound after the data is otherwise blank. Replaying the current value buffer
-			// draws existing data onto the new chart. The point buffer is not replayed here.
+			// A chart bound after the data is otherwise blank. Replaying both buffers and the settings
+			// that were set draws existing data onto the new chart; a null chart has nothing to draw.
+			if (downloadButtonUI.GraficoXY is not GraficoXY graficoXY) return;
 			if(downloadButtonUI.ValuesToDrawList!=null)
-			  downloadButtonUI.GraficoXY.SetAndDrawValuesList(downloadButtonUI.ValuesToDrawList!);
+			  graficoXY.SetAndDrawValuesList(downloadButtonUI.ValuesToDrawList!);
+			if (downloadButtonUI.PointsToDrawList != null)
+				graficoXY.SetAndDrawPointsList(downloadButtonUI.PointsToDrawList);
+			if (downloadButtonUI.IsSet(ZoomProperty)) graficoXY.SetZoom(downloadButtonUI.Zoom);
+			if (downloadButtonUI.IsSet(WidthProperty)) graficoXY.SetWidth(downloadButtonUI.Width);
+			if (downloadButtonUI.IsSet(XLableProperty)) graficoXY.SetXAxisLabel(downloadButtonUI.XAxisLabel);
+			if (downloadButtonUI.IsSet(YLableProperty)) graficoXY.SetYAxisLabel(downloadButtonUI.YAxisLabel);
+			if (downloadButtonUI.IsSet(CentralizeInMediaModeProperty))
+				graficoXY.SetCentralizePointsMode(downloadButtonUI.CentralizeInMediaMode);
 
 		}
 
@@ -110,7 +119,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 			// The float cast holds because ZoomProperty is typed as float. Binding a different
 			// numeric type would throw here.
-			downloadButtonUI!.GraficoXY.SetZoom((float)newValue);
+			downloadButtonUI!.GraficoXY?.SetZoom((float)newValue);
 
 		}
 
@@ -145,9 +154,9 @@ namespace Solribex.Apresentacao.Graficos.Maui
 			var downloadButtonUI = bindable as GraficoXYUI;
 			if (downloadButtonUI is null || oldValue == newValue) return;
 
-			downloadButtonUI.OnPropertyChanged(nameof(Zoom));
+			downloadButtonUI.OnPropertyChanged(nameof(Width));
 
-			downloadButtonUI!.GraficoXY.SetWidth((float)newValue);
+			downloadButtonUI!.GraficoXY?.SetWidth((float)newValue);
 
 		}
 
@@ -156,7 +165,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
 			propertyName: "XAxisLabel",
 			returnType: typeof(string),
 			declaringType: typeof(string),
-			defaultValue: "x",
+			defaultValue: "X",
 			defaultBindingMode: BindingMode.TwoWay,
 			propertyChanged: XAxisLabelPropertyChanged);
 
@@ -184,7 +193,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 			downloadButtonUI.OnPropertyChanged(nameof(XAxisLabel));
 
-			downloadButtonUI!.GraficoXY.SetXAxisLabel((string)newValue);
+			downloadButtonUI!.GraficoXY?.SetXAxisLabel((string)newValue);
 
 		}
 
@@ -193,7 +202,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
 			propertyName: "YAxisLabel",
 			returnType: typeof(string),
 			declaringType: typeof(string),
-			defaultValue: "y",
+			defaultValue: "Y",
 			defaultBindingMode: BindingMode.TwoWay,
 			propertyChanged: YAxisLabelPropertyChanged);
 
@@ -221,7 +230,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 			downloadButtonUI.OnPropertyChanged(nameof(YAxisLabel));
 
-			downloadButtonUI!.GraficoXY.SetYAxisLabel((string)newValue);
+			downloadButtonUI!.GraficoXY?.SetYAxisLabel((string)newValue);
 
 		}
 
@@ -338,7 +347,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
 		private void NotifyPropertyChanged_PropertyChanged(object? sender, PropertyChangedEventArgs e)
 		{
 			this.OnPropertyChanged(nameof(ValuesToDrawList));
-			GraficoXY.SetAndDrawValuesList(ValuesToDrawList);
+			GraficoXY?.SetAndDrawValuesList(ValuesToDrawList);
 		}
 
 		/// <summary>
@@ -348,7 +357,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
 		private void NotifyPropertyChangedPoints_PropertyChanged(object? sender, PropertyChangedEventArgs e)
 		{
 			this.OnPropertyChanged(nameof(PointsToDrawList));
-			GraficoXY.SetAndDrawPointsList(PointsToDrawList);
+			GraficoXY?.SetAndDrawPointsList(PointsToDrawList);
 		}
 
 		public static readonly BindableProperty CentralizeInMediaModeProperty =
@@ -383,9 +392,9 @@ namespace Solribex.Apresentacao.Graficos.Maui
 			// operator is never reached with null.
 			if(bindable is not GraficoXYUI downloadButtonUI|| oldValue == newValue) return;
 
-			downloadButtonUI.OnPropertyChanged(nameof(YAxisLabel));
+			downloadButtonUI.OnPropertyChanged(nameof(CentralizeInMediaMode));
 
-			downloadButtonUI!.GraficoXY.SetCentralizePointsMode((CentralizeInMediaMode)newValue);
+			downloadButtonUI!.GraficoXY?.SetCentralizePointsMode((CentralizeInMediaMode)newValue);
 
 		}
 	}

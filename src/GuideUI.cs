@@ -217,17 +217,17 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
                     float size;
                     // When the east–west span is the longer one, it is divided by the control
-                    // height; otherwise the latitude span is divided by the width. For example, a
-                    // 400 m longitude span over a 200 px high control gives 400 / 200 * 4 = 8.
+                    // width; otherwise the latitude span is divided by the height. For example, a
+                    // 400 m longitude span over a 200 px wide control gives 400 / 200 * 4 = 8.
                     // Before layout, Height and Width can be zero or negative, and the division
                     // then gives infinity or a negative size.
                     if (largura - l > altura - baixo)
                     {
-                        size = (float) (maiorLado / guide.Height * 4);
+                        size = (float) (maiorLado / guide.Width * 4);
                     }
                     else
                     {
-                        size = (float) (maiorLado / guide.Width * 4);
+                        size = (float) (maiorLado / guide.Height * 4);
                     }
 
                     // Imported shapes carry no sensor readings, so an empty sensor collection is
@@ -286,10 +286,8 @@ namespace Solribex.Apresentacao.Graficos.Maui
                     guide.AddToLayerPolygonos(geoPolygons, new Collection<Sensors>());
                 }
 
-                // The vehicle is shown after every map load whatever the VehicleVisibility value
-                // is. This does not update the bindable property, so it can disagree with what is
-                // on screen.
-                guide.ShowVehicle(true);
+                // The vehicle is shown after a map load as VehicleVisibility says.
+                guide.ShowVehicle(guide.VehicleVisibility);
             }
         }
 

@@ -555,6 +555,8 @@ namespace Solribex.Apresentacao.Graficos.Maui
         protected virtual void ClearAllVehicles()
         {
             MapaComponent.ClearAllVehicles();
+            // The next added vehicle takes index 0 again, as in the cleared vehicle layer.
+            CurrentVehiclesIndex = -1;
 
         }
 

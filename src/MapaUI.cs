@@ -338,11 +338,11 @@ public class MapaUI : MauiComponent
         // Point size is baked into the layer when the points are added, so changing it means
         // clearing every pontual layer and reloading the sample telemetry at the new SizePoint.
         SizePoint += 0.2f;
-        // Without this clear, LoadTelemetria would add a second set of points on top of the first,
-        // since each Add call appends a layer.
+        // Without these clears, LoadTelemetria would add a second set of points, edges and polygons
+        // on top of the first, since each Add call appends a layer.
         ClearAllTelemetriasPontual();
-        // LoadTelemetria also re-adds the intermitente and continua sample layers without clearing
-        // them, so every call stacks another copy of those.
+        ClearAllTelemetriasIntermitente();
+        ClearAllTelemetriasContinua();
         LoadTelemetria();
     }
 
@@ -352,6 +352,8 @@ public class MapaUI : MauiComponent
         // 0.4 → 0.2, and at 0.2 the guard stops further shrinking, keeping the size positive.
         if (SizePoint <= 0.3f) return;
         ClearAllTelemetriasPontual();
+        ClearAllTelemetriasIntermitente();
+        ClearAllTelemetriasContinua();
         // The size is reduced only after the pontual layers are cleared, the reverse of
         // ZoomInPoint; both orders end with the cleared layers reloaded at the new SizePoint.
         SizePoint -= 0.2f;

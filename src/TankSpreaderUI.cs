@@ -490,10 +490,10 @@ namespace Solribex.Apresentacao.Graficos.Maui
         }
 
         /// <summary>
-        /// The registered name is "TextColor", matching the public property, not the field name.
-        /// XAML and bindings address it as TextColor.
+        /// The registered name is "TextColor", matching the public property and this field's name,
+        /// so XAML and bindings address it as TextColor.
         /// </summary>
-        public static BindableProperty TankTextColorProperty =
+        public static BindableProperty TextColorProperty =
             BindableProperty.Create(
                 "TextColor",
                 typeof(Microsoft.Maui.Graphics.Color),
@@ -506,12 +506,12 @@ namespace Solribex.Apresentacao.Graficos.Maui
         /// </summary>
         public Color TextColor
         {
-            get => (Microsoft.Maui.Graphics.Color)GetValue(TankTextColorProperty);
+            get => (Microsoft.Maui.Graphics.Color)GetValue(TextColorProperty);
             set
             {
                 if (!Equals(TextColor, value))
                 {
-                    SetValue(TankTextColorProperty, value);
+                    SetValue(TextColorProperty, value);
                     OnPropertyChanged(nameof(TextColor));
                 }
             }
@@ -690,28 +690,32 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 TankUpColor = new Microsoft.Maui.Graphics.Color(
                     tankSpreader.TankUpColor.Red,
                     tankSpreader.TankUpColor.Green,
-                    tankSpreader.TankUpColor.Blue);
+                    tankSpreader.TankUpColor.Blue,
+                    tankSpreader.TankUpColor.Alpha);
             }
             else if (e.PropertyName == nameof(TankDownColor))
             {
                 TankDownColor = new Microsoft.Maui.Graphics.Color(
                     tankSpreader.TankDownColor.Red,
                     tankSpreader.TankDownColor.Green,
-                    tankSpreader.TankDownColor.Blue);
+                    tankSpreader.TankDownColor.Blue,
+                    tankSpreader.TankDownColor.Alpha);
             }
             else if (e.PropertyName == nameof(TextUpColor))
             {
                 TextUpColor = new Microsoft.Maui.Graphics.Color(
                     tankSpreader.TextUpColor.Red,
                     tankSpreader.TextUpColor.Green,
-                    tankSpreader.TextUpColor.Blue);
+                    tankSpreader.TextUpColor.Blue,
+                    tankSpreader.TextUpColor.Alpha);
             }
             else if (e.PropertyName == nameof(TextDownColor))
             {
                 TextDownColor = new Microsoft.Maui.Graphics.Color(
                     tankSpreader.TextDownColor.Red,
                     tankSpreader.TextDownColor.Green,
-                    tankSpreader.TextDownColor.Blue);
+                    tankSpreader.TextDownColor.Blue,
+                    tankSpreader.TextDownColor.Alpha);
             }
         }
 

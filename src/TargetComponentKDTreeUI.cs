@@ -217,7 +217,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 return;
             }
 
-            component.OnPropertyChanged(nameof(TargetComponentKDTreeUI));
+            component.OnPropertyChanged(nameof(TargetComponentKdTree));
         }
 
         private static void ValuesToDrawListPropertyChanged(BindableObject bindable, object oldValue, object? newValue)

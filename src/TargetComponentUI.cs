@@ -104,7 +104,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
         /// Every change, including one to the same value, is forwarded to the component because its
         /// callback has no equality check.
         /// </summary>
-        public static readonly BindableProperty UpdateCenterProperty = BindableProperty.Create(nameof(UpdateCenterProperty),
+        public static readonly BindableProperty UpdateCenterProperty = BindableProperty.Create(nameof(UpdateCenter),
             typeof(bool), typeof(TargetComponentUI), true, propertyChanged: UpdateCenterPropertyChanged);
 
         public bool UpdateCenter

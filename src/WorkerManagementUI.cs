@@ -29,6 +29,7 @@ public class WorkerManagementUI : MauiComponent
         // assignment must stay ahead of any property being set.
         WorkManagement = new(new SkiaDoublePrecisionScreenFactory(), new SkiaImageFactory(), 
             new XamarinFormsOpenShapeFileDialog());
+        Controllers = new ObservableCollection<DeviceController>();
 
         KeepAspectRatio = true;
 
@@ -73,9 +74,9 @@ public class WorkerManagementUI : MauiComponent
 
     /// <summary>
     /// The default is a single collection instance created once when the bindable property is
-    /// defined, so it is shared by every control that never assigns Controllers. MAUI does not run
-    /// propertyChanged for a default value, so this default is never subscribed and its items never
-    /// reach the worker until a collection is assigned.
+    /// defined. MAUI does not run propertyChanged for a default value, so the constructor assigns
+    /// each control a collection of its own, which the callback subscribes and whose items reach
+    /// the worker.
     /// </summary>
     public static readonly BindableProperty ControllersProperty =
     BindableProperty.Create(nameof(Controllers),
@@ -101,7 +102,7 @@ public class WorkerManagementUI : MauiComponent
     /// Swaps the bound controller collection. The order is fixed: stop listening to the old
     /// collection, detach the item handlers from the worker's copies, and only then clear the
     /// worker. After Clear those items can no longer be reached to unsubscribe. The sub-object
-    /// alarm and telemetry handlers are not touched here; only the collection event handles those.
+    /// alarm and telemetry handlers that the collection event attached are detached with them.
     /// </summary>
     private static void ControllersPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
@@ -114,7 +115,17 @@ public class WorkerManagementUI : MauiComponent
                 if (control.WorkManagement.Worker.Controllers != null)
                 {
                     foreach (var item in control.WorkManagement.Worker.Controllers)
+                    {
                         item.PropertyChanged -= control.Application_PropertyChanged;
+                        item.Alarms.PropertyChanged -= control.Alarms_PropertyChanged;
+                        item.AlarmsSummarized.PropertyChanged -= control.AlarmsSummarized_PropertyChanged;
+                        item.TelemetryContinuos.PropertyChanged -= control.TelemetryContinuos_PropertyChanged;
+                        item.TelemetryContinuosSummarized.PropertyChanged -= control.TelemetryContinuosSummarized_PropertyChanged;
+                        item.TelemetryPontuals.PropertyChanged -= control.TelemetryPontuals_PropertyChanged;
+                        item.TelemetryPontualsSummarized.PropertyChanged -= control.TelemetryPontualsSummarized_PropertyChanged;
+                        item.TelemetryIntermittents.PropertyChanged -= control.TelemetryIntermittents_PropertyChanged;
+                        item.TelemetryIntermittentsSummarized.PropertyChanged -= control.TelemetryIntermittentsSummarized_PropertyChanged;
+                    }
                 }
 
                 // Only the worker's list is cleared; the old bound collection itself is left as it
@@ -1613,7 +1624,7 @@ public class WorkerManagementUI : MauiComponent
         // are wired. Each sub-object handler refreshes the telemetry overlay. The sub-objects are
         // dereferenced directly, so a controller with any of them null throws
         // NullReferenceException here.
-        if (e.Action == NotifyCollectionChangedAction.Add && e.NewItems != null)
+        if ((e.Action == NotifyCollectionChangedAction.Add || e.Action == NotifyCollectionChangedAction.Replace) && e.NewItems != null)
         {
             // The foreach casts each item to DeviceController, so an item of any other type throws
             // InvalidCastException here.
@@ -1634,7 +1645,7 @@ public class WorkerManagementUI : MauiComponent
                 newItem.TelemetryIntermittentsSummarized.PropertyChanged += TelemetryIntermittentsSummarized_PropertyChanged;
             }
         }
-        else if (e.Action == NotifyCollectionChangedAction.Remove && e.OldItems != null)
+        if ((e.Action == NotifyCollectionChangedAction.Remove || e.Action == NotifyCollectionChangedAction.Replace) && e.OldItems != null)
         {
             foreach (DeviceController oldItem in e.OldItems)
             {
@@ -1653,9 +1664,10 @@ public class WorkerManagementUI : MauiComponent
                 oldItem.TelemetryIntermittentsSummarized.PropertyChanged -= TelemetryIntermittentsSummarized_PropertyChanged;
             }
         }
-        else if (e.Action == NotifyCollectionChangedAction.Reset && e.OldItems != null)
+        else if (e.Action == NotifyCollectionChangedAction.Reset)
         {
-            foreach (DeviceController oldItem in e.OldItems)
+            // A Reset carries no old items, so the controllers are taken from the worker.
+            foreach (DeviceController oldItem in WorkManagement.Worker.Controllers.ToArray())
             {
                 oldItem.PropertyChanged -= Application_PropertyChanged;
                 WorkManagement.Worker.RemoveDeviceController(oldItem);
@@ -1749,10 +1761,10 @@ public class WorkerManagementUI : MauiComponent
     }
 
     /// <summary>
-    /// Unlike the other two collection handlers, this one does not branch on the action. Any event
+    /// Unlike the other two collection handlers, this one branches only on Reset. Any event
     /// carrying NewItems adds them, and any event carrying OldItems removes them. A Replace
-    /// therefore adds the new item and removes the old one in a single pass. A Reset without
-    /// OldItems changes nothing.
+    /// therefore adds the new item and removes the old one in a single pass. A Reset, which
+    /// carries no OldItems, removes every device working that the worker holds.
     /// </summary>
     private void DeviceWorkings_CollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
     {
@@ -1781,8 +1793,17 @@ public class WorkerManagementUI : MauiComponent
             }
         }
 
-        // Composition is skipped once the last device working is removed, so the previous
-        // composition stays until something else triggers ComposeDrawing.
+        if (e.Action == NotifyCollectionChangedAction.Reset)
+        {
+            foreach (DeviceWorking oldItem in WorkManagement.Worker.DeviceWorkings.ToArray())
+            {
+                oldItem.PropertyChanged -= Application_PropertyChanged;
+                WorkManagement.Worker.RemoveDeviceWorking(oldItem);
+            }
+        }
+
+        // Composition is skipped here once the last device working is removed; the worker's
+        // DeviceWorkings change, routed by Application_PropertyChanged, composes again.
         if (DeviceWorkings != null && DeviceWorkings.Any())
             WorkManagement.ComposeDrawing();
     }
@@ -1794,7 +1815,7 @@ public class WorkerManagementUI : MauiComponent
     /// </summary>
     private void Shapes_CollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
     {
-        if (e.Action == NotifyCollectionChangedAction.Add && e.NewItems != null)
+        if ((e.Action == NotifyCollectionChangedAction.Add || e.Action == NotifyCollectionChangedAction.Replace) && e.NewItems != null)
         {
             foreach (ShapeGraph newItem in e.NewItems)
             {
@@ -1804,7 +1825,7 @@ public class WorkerManagementUI : MauiComponent
                 WorkManagement.Worker.AddShapeGraph(newItem);
             }
         }
-        else if (e.Action == NotifyCollectionChangedAction.Remove && e.OldItems != null)
+        if ((e.Action == NotifyCollectionChangedAction.Remove || e.Action == NotifyCollectionChangedAction.Replace) && e.OldItems != null)
         {
             foreach (ShapeGraph oldItem in e.OldItems)
             {

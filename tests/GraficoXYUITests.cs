@@ -72,4 +72,22 @@ public class GraficoXYUITests
         using var empty = Paint(chart);
         Assert.False(Has(empty, Red));
     }
+
+    [Fact]
+    public void AChartBoundLaterIsGivenTheDataAndSettingsAndNoChartIsNoFault()
+    {
+        var values = new CircularBuffer<float>(4) { 100, 100, 0, 0 };
+        var points = new CircularBuffer<Point2D>(2) { new(2, 0) };
+        var chart = Sized(new GraficoXYUI { Width = 2, ValuesToDrawList = values, PointsToDrawList = points });
+        chart.GraficoXY = null;
+        values.Add(0);
+        points.Add(new(1, 0));
+        chart.Zoom = 0.5f;
+        chart.ValuesToDrawList = values = new CircularBuffer<float>(4) { 100, 100, 0, 0 };
+
+        chart.GraficoXY = new GraficoXY(new Drawing.Engine.SkiaSharp.Screens.SinglePrecision.SkiaSinglePrecisionScreenFactory(), "X", "Y", 2500f, true);
+        using var replayed = Paint(chart);
+        Assert.InRange(LineTop(replayed, 100), 117, 126);
+        Assert.Contains(replayed.Pixels, pixel => Near(pixel, 255, 0, 0));
+    }
 }

@@ -20,7 +20,10 @@ public class GuideUITests
             new(-22.6063, 63.9912), new(-22.6053, 63.9912), new(-22.6053, 63.9919), new(-22.6063, 63.9919))));
         guide.VehiclePosition = new Position2D(new ArcDegree(63.99155), new ArcDegree(-22.6058));
         guide.VehicleAngleCompas = new ArcDegree(90);
+        using (var hidden = Paint(guide))
+            Assert.Equal(0, Count(hidden, 20, 140, 40));
 
+        guide.VehicleVisibility = true;
         using var bitmap = Paint(guide);
         Assert.True(Count(bitmap, 255, 128, 0) > 200);
         Assert.True(Near(bitmap.GetPixel(15, 100), 185, 210, 240)); // the plain polygon over white
@@ -31,7 +34,7 @@ public class GuideUITests
     [Fact]
     public void NavigationModeCentresTheVehicleAndTurnsItsHeadingUp()
     {
-        var guide = Sized(new GuideUI { BackgroundColor = Colors.White });
+        var guide = Sized(new GuideUI { BackgroundColor = Colors.White, VehicleVisibility = true });
         // A line running 22 m north of the vehicle.
         guide.ShapeMap = new ShapeMap(new PolyLineShape(new PolyLine2D(new(-22.6058, 63.9915), new(-22.6058, 63.9917))));
         guide.SetVehiclePositionAndAngle(new Position2D(new ArcDegree(63.9915), new ArcDegree(-22.6058)), new ArcDegree(90));

@@ -11,10 +11,16 @@ public class MapaShapeUITests
     private static Position2D At(double east, double north) =>
         new(new ArcDegree(north / ArcDegree.EarthRadius * 180 / Math.PI), new ArcDegree(east / ArcDegree.EarthRadius * 180 / Math.PI));
 
+    /// <summary>A route map of an app's own, which counts its vehicles as the base class does.</summary>
+    private sealed class RouteMap : MapaShapeUI
+    {
+        public int LastVehicleIndex => CurrentVehiclesIndex;
+    }
+
     [Fact]
     public void VehiclesAreDrawnWhereTheyAreAndSelectingOneUpdatesTheBoundHeadingAndPosition()
     {
-        var map = Sized(new MapaShapeUI());
+        var map = Sized(new RouteMap());
         Paint(map).Dispose();
         int repaints = 0;
         map.SurfaceInvalidated += (_, _) => repaints++;
@@ -32,6 +38,10 @@ public class MapaShapeUITests
         using var bitmap = Paint(map);
         Assert.True(Near(bitmap.GetPixel(40, 100), 255, 140, 0));
         Assert.True(Near(bitmap.GetPixel(160, 100), 90, 110, 140));
+
+        map.ClearAllPrimitivesAndVehicles();
+        map.AddVehicle(3, 2);
+        Assert.Equal(0, map.LastVehicleIndex);
     }
 
     [Fact]

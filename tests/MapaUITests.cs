@@ -26,6 +26,9 @@ public class MapaUITests
         Assert.Equal(new[] { 4, 7, 4, 5, 0 }, mapa.GetDadosParaHistogramaAllTelemetriaPontoal().Select(faixa => faixa.Quantidade));
         // The edge reading 19 falls in no range.
         Assert.Equal(new[] { 0, 1, 3, 0, 0 }, mapa.GetDadosParaHistogramaTelemetriaIntermitente(0).Select(faixa => faixa.Quantidade));
+        // Bigger points reload the sample in place of the old layers.
+        mapa.ZoomInPoint();
+        Assert.Equal(new[] { 0, 1, 3, 0, 0 }, mapa.GetDadosParaHistogramaAllTelemetriaIntermitente().Select(faixa => faixa.Quantidade));
     }
 
     [Fact]

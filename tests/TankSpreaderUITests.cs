@@ -21,6 +21,19 @@ public class TankSpreaderUITests
         using var threeQuarters = Paint(tank);
         Assert.True(Near(threeQuarters.GetPixel(100, 80), 255, 0, 0));
         Assert.Equal(Color.FromRgba(255, 0, 0, 128), tank.TankColor);
+        tank.TankUpColor = Color.FromRgba(0, 0, 255, 128);
+        Assert.Equal(Color.FromRgba(0, 0, 255, 128), tank.TankUpColor);
+    }
+
+    [Fact]
+    public void APageBindsTheTextColorInMarkup()
+    {
+        var tank = new TankSpreaderUI { BindingContext = new { Colour = Colors.Red } };
+        Microsoft.Maui.Controls.Xaml.Extensions.LoadFromXaml(tank,
+            "<g:TankSpreaderUI xmlns=\"http://schemas.microsoft.com/dotnet/2021/maui\" " +
+            "xmlns:g=\"clr-namespace:Solribex.Apresentacao.Graficos.Maui;assembly=Solribex.Apresentacao.Graficos.Maui\" " +
+            "TextColor=\"{Binding Colour, Mode=OneWay}\" />");
+        Assert.Equal(Colors.Red, tank.TextColor);
     }
 
     [Fact]

@@ -71,6 +71,26 @@ public class WorkerManagementUITests
     }
 
     [Fact]
+    public void TheWorkerFollowsEveryEditOfTheBoundCollections()
+    {
+        DeviceController first = new(), second = new();
+        var map = Map(new DeviceWorking(), new ShapeGraph());
+        Assert.NotSame(new WorkerManagementUI().Controllers, map.Controllers);
+        map.Controllers.Add(first);
+        Assert.Equal([first], map.WorkManagement.Worker.Controllers);
+        map.Controllers[0] = second;
+        Assert.Equal([second], map.WorkManagement.Worker.Controllers);
+        map.Controllers.Clear();
+        Assert.Empty(map.WorkManagement.Worker.Controllers);
+
+        var shape = new ShapeGraph();
+        map.Shapes[0] = shape;
+        Assert.Equal([shape], map.WorkManagement.Worker.Shapes);
+        map.DeviceWorkings.Clear();
+        Assert.Empty(map.WorkManagement.Worker.DeviceWorkings);
+    }
+
+    [Fact]
     public void ZoomStopsAtZoomInMax()
     {
         var device = new DeviceWorking();

@@ -34,9 +34,24 @@ namespace Solribex.Apresentacao.Graficos.Guide
 
         public float ScreenHeight { get; set; }
 
-        public void AddShapeMap(GeometryData geometryData)
+        public void AddShapeMap(GeometryData geometryData) => InsertShapeMap(layers.Count, geometryData);
+
+        /// <summary>Puts the map's layer at <paramref name="index"/>, in the colour that follows the last one's.</summary>
+        public void InsertShapeMap(int index, GeometryData geometryData)
         {
-            layers.Add(new Layer(geometryData, GeometryData.LayerColors[layers.Count % GeometryData.LayerColors.Length]));
+            layers.Insert(index, new Layer(geometryData, GeometryData.LayerColors[layers.Count % GeometryData.LayerColors.Length]));
+            InvalidateDraw();
+        }
+
+        public void RemoveShapeMap(int index)
+        {
+            layers.RemoveAt(index);
+            InvalidateDraw();
+        }
+
+        public void ClearShapeMaps()
+        {
+            layers.Clear();
             InvalidateDraw();
         }
 

@@ -13,7 +13,7 @@ public class VelocimetroUI : MauiComponent
     public static readonly BindableProperty VelocidadeAtualProperty = BindableProperty.Create(
         propertyName: nameof(VelocidadeAtual),
         returnType: typeof(float),
-        declaringType: typeof(float),
+        declaringType: typeof(VelocimetroUI),
         defaultValue: 0f,
         defaultBindingMode: BindingMode.TwoWay,
         propertyChanged: VelocidadeAtualPropertyChanged);
@@ -24,7 +24,7 @@ public class VelocimetroUI : MauiComponent
     public static readonly BindableProperty VelocidadeMaximaProperty = BindableProperty.Create(
         propertyName: nameof(VelocidadeMaxima),
         returnType: typeof(float),
-        declaringType: typeof(float),
+        declaringType: typeof(VelocimetroUI),
         defaultValue: 80f,
         defaultBindingMode: BindingMode.TwoWay,
         propertyChanged: VelocidadeMaximaPropertyChanged);
@@ -35,7 +35,7 @@ public class VelocimetroUI : MauiComponent
     public static readonly BindableProperty VelocidadeMinimaProperty = BindableProperty.Create(
         propertyName: nameof(VelocidadeMinima),
         returnType: typeof(float),
-        declaringType: typeof(float),
+        declaringType: typeof(VelocimetroUI),
         defaultValue: 10f,
         defaultBindingMode: BindingMode.TwoWay,
         propertyChanged: VelocidadeMinimaPropertyChanged);

@@ -165,18 +165,28 @@ public class GuideUI : MauiComponent
     }
 
     /// <summary>
-    /// Runs on any change to the collection, but converts and adds only the last map. Adding maps
-    /// one at a time therefore sends each one to the guide. An empty or null collection does
-    /// nothing.
+    /// Keeps the guide's layers in the collection's order: the removed maps' layers are taken off
+    /// and the new maps converted and put at their places. A reset loads the collection again.
     /// </summary>
     private void ShapeMaps_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
     {
-        if (ShapeMaps is null || ShapeMaps.Count is 0)
+        if (e.Action is NotifyCollectionChangedAction.Reset)
+        {
+            GuideComponent.ClearShapeMaps();
+            foreach (ShapeMap shapeMap in ShapeMaps ?? [])
+                GuideComponent.AddShapeMap(DataConverter.ShapeMapToGeometryData(shapeMap));
             return;
+        }
 
-        GeometryData geometryData = DataConverter.ShapeMapToGeometryData(ShapeMaps.Last());
+        for (int i = 0; i < (e.OldItems?.Count ?? 0); i++)
+            GuideComponent.RemoveShapeMap(e.OldStartingIndex);
 
-        GuideComponent.AddShapeMap(geometryData);
+        for (int i = 0; i < (e.NewItems?.Count ?? 0); i++)
+        {
+            GeometryData geometryData = DataConverter.ShapeMapToGeometryData((ShapeMap)e.NewItems[i]);
+
+            GuideComponent.InsertShapeMap(e.NewStartingIndex + i, geometryData);
+        }
     }
 
     /// <summary>

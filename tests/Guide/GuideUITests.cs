@@ -51,6 +51,20 @@ public class GuideUITests
     }
 
     [Fact]
+    public void RemovedOrClearedShapeMapsLeaveTheGuide()
+    {
+        var guide = Guide(Square(), new ShapeMap(new PolyLineShape(new PolyLine2D(new(-47.005, -22.01), new(-47.005, -22.00)))));
+        guide.ShapeMaps.RemoveAt(0);
+        Assert.NotNull(guide.GetLayerColor(0));
+        Assert.Null(guide.GetLayerColor(1));
+        using (var line = Paint(guide))
+            Assert.True(!Shaded(line.GetPixel(40, 100)) && Shaded(line.GetPixel(190, 100)));
+
+        guide.ShapeMaps.Clear();
+        Assert.Null(guide.GetLayerColor(0));
+    }
+
+    [Fact]
     public void ZoomMoveAndPerspectiveChangeWhereTheLayersAreDrawn()
     {
         // Fitted, the square covers 10..190 on both axes.
