@@ -1784,18 +1784,12 @@ public class WorkerManagementUI : MauiComponent
             }
         }
 
-        if (e.OldItems != null)
+        // A Reset carries no OldItems, so the device workings are taken from the worker.
+        System.Collections.IList? oldItems = e.Action == NotifyCollectionChangedAction.Reset
+            ? WorkManagement.Worker.DeviceWorkings.ToArray() : e.OldItems;
+        if (oldItems != null)
         {
-            foreach (DeviceWorking oldItem in e.OldItems)
-            {
-                oldItem.PropertyChanged -= Application_PropertyChanged;
-                WorkManagement.Worker.RemoveDeviceWorking(oldItem);
-            }
-        }
-
-        if (e.Action == NotifyCollectionChangedAction.Reset)
-        {
-            foreach (DeviceWorking oldItem in WorkManagement.Worker.DeviceWorkings.ToArray())
+            foreach (DeviceWorking oldItem in oldItems)
             {
                 oldItem.PropertyChanged -= Application_PropertyChanged;
                 WorkManagement.Worker.RemoveDeviceWorking(oldItem);
