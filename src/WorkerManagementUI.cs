@@ -66,9 +66,9 @@ public class WorkerManagementUI : MauiComponent
         // real filtering is the setter's check. The type pattern means a value that is not of the
         // expected type, including null, is not forwarded, and the worker keeps its previous
         // value.
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is CameraView newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is CameraView cameraView)
         {
-            control.WorkManagement.Worker.CameraView = newValueTg;
+            control.WorkManagement.Worker.CameraView = cameraView;
         }
     }
 
@@ -108,9 +108,9 @@ public class WorkerManagementUI : MauiComponent
     {
         if (bindable is WorkerManagementUI control && oldValue != newValue)
         {
-            if (oldValue is INotifyCollectionChanged oldValueTg && control != null && control.WorkManagement != null)
+            if (oldValue is INotifyCollectionChanged oldControllers && control != null && control.WorkManagement != null)
             {
-                oldValueTg.CollectionChanged -= control.Controllers_CollectionChanged;
+                oldControllers.CollectionChanged -= control.Controllers_CollectionChanged;
 
                 if (control.WorkManagement.Worker.Controllers != null)
                 {
@@ -137,13 +137,13 @@ public class WorkerManagementUI : MauiComponent
             // AddRangeDeviceController, so the subscriptions cover exactly what the worker holds
             // rather than the bound collection. The array copy passes the worker a snapshot, so
             // later edits to the bound collection arrive only through CollectionChanged.
-            if (newValue is ObservableCollection<DeviceController> newValueTg && control != null && control.WorkManagement != null)
+            if (newValue is ObservableCollection<DeviceController> newControllers && control != null && control.WorkManagement != null)
             {
-                newValueTg.CollectionChanged += control.Controllers_CollectionChanged;
+                newControllers.CollectionChanged += control.Controllers_CollectionChanged;
                 // Passing a snapshot means the worker's list and the bound collection can diverge
                 // if items change between this call and the CollectionChanged subscription. Here
                 // the subscription is made first, so no change is lost.
-                control.WorkManagement.Worker.AddRangeDeviceController(newValueTg.ToArray());
+                control.WorkManagement.Worker.AddRangeDeviceController(newControllers.ToArray());
 
                 if (control.WorkManagement.Worker.Controllers != null)
                 {
@@ -177,11 +177,11 @@ public class WorkerManagementUI : MauiComponent
 
     private static void DeviceWorkingApplyingDefaultColorPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color deviceWorkingApplyingDefaultColor)
         {
             // Only stores the value on the worker. The visible effect comes when the worker raises
             // this name and the router redraws.
-            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultColor = newValueTg;
+            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultColor = deviceWorkingApplyingDefaultColor;
         }
     }
 
@@ -204,9 +204,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void DeviceWorkingApplyingDefaultHeightPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double deviceWorkingApplyingDefaultHeight)
         {
-            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultHeight = newValueTg;
+            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultHeight = deviceWorkingApplyingDefaultHeight;
         }
     }
 
@@ -229,11 +229,11 @@ public class WorkerManagementUI : MauiComponent
 
     private static void DeviceWorkingApplyingDefaultSectionsPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is int newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is int deviceWorkingApplyingDefaultSections)
         {
             // Stored as given: no range check is made here, so zero or a negative section count is
             // passed through unchanged.
-            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultSections = newValueTg;
+            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultSections = deviceWorkingApplyingDefaultSections;
         }
     }
 
@@ -256,9 +256,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void DeviceWorkingApplyingDefaultWidthtPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double deviceWorkingApplyingDefaultWidtht)
         {
-            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultWidtht = newValueTg;
+            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultWidtht = deviceWorkingApplyingDefaultWidtht;
         }
     }
 
@@ -281,9 +281,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void DeviceWorkingApplyingDefaultWorkColorPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color deviceWorkingApplyingDefaultWorkColor)
         {
-            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultWorkColor = newValueTg;
+            control.WorkManagement.Worker.DeviceWorkingApplyingDefaultWorkColor = deviceWorkingApplyingDefaultWorkColor;
         }
     }
 
@@ -306,9 +306,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void DeviceWorkingDefaultHeightPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double deviceWorkingDefaultHeight)
         {
-            control.WorkManagement.Worker.DeviceWorkingDefaultHeight = newValueTg;
+            control.WorkManagement.Worker.DeviceWorkingDefaultHeight = deviceWorkingDefaultHeight;
         }
     }
 
@@ -331,9 +331,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void DeviceWorkingDefaultWidthPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double deviceWorkingDefaultWidth)
         {
-            control.WorkManagement.Worker.DeviceWorkingDefaultWidth = newValueTg;
+            control.WorkManagement.Worker.DeviceWorkingDefaultWidth = deviceWorkingDefaultWidth;
         }
     }
 
@@ -363,9 +363,9 @@ public class WorkerManagementUI : MauiComponent
     {
         if (bindable is WorkerManagementUI control && oldValue != newValue)
         {
-            if (oldValue is INotifyCollectionChanged oldValueTg && control != null && control.WorkManagement != null)
+            if (oldValue is INotifyCollectionChanged oldDeviceWorkings && control != null && control.WorkManagement != null)
             {
-                oldValueTg.CollectionChanged -= control.DeviceWorkings_CollectionChanged;
+                oldDeviceWorkings.CollectionChanged -= control.DeviceWorkings_CollectionChanged;
 
                 if (control.WorkManagement.Worker.DeviceWorkings != null)
                 {
@@ -376,10 +376,10 @@ public class WorkerManagementUI : MauiComponent
                 control.WorkManagement.Worker.DeviceWorkings?.Clear();
             }
 
-            if (newValue is ObservableCollection<DeviceWorking> newValueTg && control != null && control.WorkManagement != null)
+            if (newValue is ObservableCollection<DeviceWorking> newDeviceWorkings && control != null && control.WorkManagement != null)
             {
-                newValueTg.CollectionChanged += control.DeviceWorkings_CollectionChanged;
-                control.WorkManagement.Worker.AddRangeDeviceWorking(newValueTg.ToArray());
+                newDeviceWorkings.CollectionChanged += control.DeviceWorkings_CollectionChanged;
+                control.WorkManagement.Worker.AddRangeDeviceWorking(newDeviceWorkings.ToArray());
 
                 if (control.WorkManagement.Worker.DeviceWorkings != null)
                 {
@@ -411,9 +411,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void DrawShapeEdgesPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool drawShapeEdges)
         {
-            control.WorkManagement.Worker.DrawShapeEdges = newValueTg;
+            control.WorkManagement.Worker.DrawShapeEdges = drawShapeEdges;
         }
     }
 
@@ -436,9 +436,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void DrawSquareGridPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool drawSquareGrid)
         {
-            control.WorkManagement.Worker.DrawSquareGrid = newValueTg;
+            control.WorkManagement.Worker.DrawSquareGrid = drawSquareGrid;
         }
     }
 
@@ -461,10 +461,10 @@ public class WorkerManagementUI : MauiComponent
 
     private static void JoystickPositionPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is JoystickPosition newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is JoystickPosition joystickPosition)
         {
             // The joystick position only triggers a redraw in the router, not a recomposition.
-            control.WorkManagement.Worker.JoystickPosition = newValueTg;
+            control.WorkManagement.Worker.JoystickPosition = joystickPosition;
         }
     }
 
@@ -487,11 +487,11 @@ public class WorkerManagementUI : MauiComponent
 
     private static void PerspectiveIncrementPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double perspectiveIncrement)
         {
             // The increment is stored only. Unlike value, max and min, it does not re-run
             // SetPerspective in the router.
-            control.WorkManagement.Worker.PerspectiveIncrement = newValueTg;
+            control.WorkManagement.Worker.PerspectiveIncrement = perspectiveIncrement;
         }
     }
 
@@ -514,11 +514,11 @@ public class WorkerManagementUI : MauiComponent
 
     private static void PerspectiveValuePropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double perspectiveValue)
         {
             // Value, max and min are forwarded independently and no ordering between them is
             // enforced here. A min above max reaches the worker as given.
-            control.WorkManagement.Worker.PerspectiveValue = newValueTg;
+            control.WorkManagement.Worker.PerspectiveValue = perspectiveValue;
         }
     }
 
@@ -541,9 +541,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void PerspectiveValueMaxPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double perspectiveValueMax)
         {
-            control.WorkManagement.Worker.PerspectiveValueMax = newValueTg;
+            control.WorkManagement.Worker.PerspectiveValueMax = perspectiveValueMax;
         }
     }
 
@@ -566,9 +566,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void PerspectiveValueMinPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double perspectiveValueMin)
         {
-            control.WorkManagement.Worker.PerspectiveValueMin = newValueTg;
+            control.WorkManagement.Worker.PerspectiveValueMin = perspectiveValueMin;
         }
     }
 
@@ -591,10 +591,10 @@ public class WorkerManagementUI : MauiComponent
 
     private static void PointsToRecoverVisibleEdgesPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is int newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is int pointsToRecoverVisibleEdges)
         {
             // Forwarded unchecked; zero or negative counts pass straight to the worker.
-            control.WorkManagement.Worker.PointsToRecoverVisibleEdges = newValueTg;
+            control.WorkManagement.Worker.PointsToRecoverVisibleEdges = pointsToRecoverVisibleEdges;
         }
     }
 
@@ -602,7 +602,7 @@ public class WorkerManagementUI : MauiComponent
     BindableProperty.Create(nameof(SectionDefaultActiveColor),
         typeof(Color),
         typeof(WorkerManagementUI),
-        propertyChanged: SectionActiveDefaultColorPropertyChanged);
+        propertyChanged: SectionDefaultActiveColorPropertyChanged);
 
     public Color SectionDefaultActiveColor
     {
@@ -615,13 +615,11 @@ public class WorkerManagementUI : MauiComponent
         }
     }
 
-    private static void SectionActiveDefaultColorPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+    private static void SectionDefaultActiveColorPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color sectionDefaultActiveColor)
         {
-            // The handler name lists Active before Default, unlike the property name. Renaming one
-            // does not rename the other.
-            control.WorkManagement.Worker.SectionDefaultActiveColor = newValueTg;
+            control.WorkManagement.Worker.SectionDefaultActiveColor = sectionDefaultActiveColor;
         }
     }
 
@@ -644,9 +642,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void SectionDefaultHeightPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double sectionDefaultHeight)
         {
-            control.WorkManagement.Worker.SectionDefaultHeight = newValueTg;
+            control.WorkManagement.Worker.SectionDefaultHeight = sectionDefaultHeight;
         }
     }
 
@@ -654,7 +652,7 @@ public class WorkerManagementUI : MauiComponent
     BindableProperty.Create(nameof(SectionDefaultInactiveColor),
         typeof(Color),
         typeof(WorkerManagementUI),
-        propertyChanged: SectionInactiveDefaultColorPropertyChanged);
+        propertyChanged: SectionDefaultInactiveColorPropertyChanged);
 
     public Color SectionDefaultInactiveColor
     {
@@ -667,11 +665,11 @@ public class WorkerManagementUI : MauiComponent
         }
     }
 
-    private static void SectionInactiveDefaultColorPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+    private static void SectionDefaultInactiveColorPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color sectionDefaultInactiveColor)
         {
-            control.WorkManagement.Worker.SectionDefaultInactiveColor = newValueTg;
+            control.WorkManagement.Worker.SectionDefaultInactiveColor = sectionDefaultInactiveColor;
         }
     }
 
@@ -694,9 +692,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void SectionDefaultVerticalOffsetPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double sectionDefaultVerticalOffset)
         {
-            control.WorkManagement.Worker.SectionDefaultVerticalOffset = newValueTg;
+            control.WorkManagement.Worker.SectionDefaultVerticalOffset = sectionDefaultVerticalOffset;
         }
     }
 
@@ -719,9 +717,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void SectionDefaultWidthPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double sectionDefaultWidth)
         {
-            control.WorkManagement.Worker.SectionDefaultWidth = newValueTg;
+            control.WorkManagement.Worker.SectionDefaultWidth = sectionDefaultWidth;
         }
     }
 
@@ -744,9 +742,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void SectionDefaultWorkColorPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is Color sectionDefaultWorkColor)
         {
-            control.WorkManagement.Worker.SectionDefaultWorkColor = newValueTg;
+            control.WorkManagement.Worker.SectionDefaultWorkColor = sectionDefaultWorkColor;
         }
     }
 
@@ -769,9 +767,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void SectionShowManagementBarPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool sectionShowManagementBar)
         {
-            control.WorkManagement.Worker.SectionShowManagementBar = newValueTg;
+            control.WorkManagement.Worker.SectionShowManagementBar = sectionShowManagementBar;
         }
     }
 
@@ -801,9 +799,9 @@ public class WorkerManagementUI : MauiComponent
     {
         if (bindable is WorkerManagementUI control && oldValue != newValue)
         {
-            if (oldValue is INotifyCollectionChanged oldValueTg && control != null && control.WorkManagement != null)
+            if (oldValue is INotifyCollectionChanged oldShapes && control != null && control.WorkManagement != null)
             {
-                oldValueTg.CollectionChanged -= control.Shapes_CollectionChanged;
+                oldShapes.CollectionChanged -= control.Shapes_CollectionChanged;
 
                 if (control.WorkManagement.Worker.Shapes != null)
                 {
@@ -814,10 +812,10 @@ public class WorkerManagementUI : MauiComponent
                 control.WorkManagement.Worker.Shapes?.Clear();
             }
 
-            if (newValue is ObservableCollection<ShapeGraph> newValueTg && control != null && control.WorkManagement != null)
+            if (newValue is ObservableCollection<ShapeGraph> newShapes && control != null && control.WorkManagement != null)
             {
-                newValueTg.CollectionChanged += control.Shapes_CollectionChanged;
-                control.WorkManagement.Worker.AddRangeShapeGraph(newValueTg.ToArray());
+                newShapes.CollectionChanged += control.Shapes_CollectionChanged;
+                control.WorkManagement.Worker.AddRangeShapeGraph(newShapes.ToArray());
 
                 if (control.WorkManagement.Worker.Shapes != null)
                 {
@@ -851,7 +849,7 @@ public class WorkerManagementUI : MauiComponent
     {
         // No value is forwarded to the worker for the selected vehicle, so setting it raises only
         // PropertyChanged on this control.
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is DeviceWorking newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is DeviceWorking selectedVehicle)
         {
         }
     }
@@ -875,9 +873,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowDeviceWorkingsPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showDeviceWorkings)
         {
-            control.WorkManagement.Worker.ShowDeviceWorkings = newValueTg;
+            control.WorkManagement.Worker.ShowDeviceWorkings = showDeviceWorkings;
         }
     }
 
@@ -900,9 +898,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowAlarmPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showAlarm)
         {
-            control.WorkManagement.Worker.ShowAlarm = newValueTg;
+            control.WorkManagement.Worker.ShowAlarm = showAlarm;
         }
     }
 
@@ -925,9 +923,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowAlarmSummarizedPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showAlarmSummarized)
         {
-            control.WorkManagement.Worker.ShowAlarmSummarized = newValueTg;
+            control.WorkManagement.Worker.ShowAlarmSummarized = showAlarmSummarized;
         }
     }
 
@@ -950,9 +948,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowShapeListPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showShapeList)
         {
-            control.WorkManagement.Worker.ShowShapeList = newValueTg;
+            control.WorkManagement.Worker.ShowShapeList = showShapeList;
         }
     }
 
@@ -975,9 +973,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowViewOptionsPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showViewOptions)
         {
-            control.WorkManagement.Worker.ShowViewOptions = newValueTg;
+            control.WorkManagement.Worker.ShowViewOptions = showViewOptions;
         }
     }
 
@@ -1000,9 +998,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowTelemetryContinuosPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showTelemetryContinuos)
         {
-            control.WorkManagement.Worker.ShowTelemetryContinuos = newValueTg;
+            control.WorkManagement.Worker.ShowTelemetryContinuos = showTelemetryContinuos;
         }
     }
 
@@ -1025,9 +1023,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowTelemetryIntemittentPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showTelemetryIntemittent)
         {
-            control.WorkManagement.Worker.ShowTelemetryIntemittent = newValueTg;
+            control.WorkManagement.Worker.ShowTelemetryIntemittent = showTelemetryIntemittent;
         }
     }
 
@@ -1050,9 +1048,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowTelemetryPontualPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showTelemetryPontual)
         {
-            control.WorkManagement.Worker.ShowTelemetryPontual = newValueTg;
+            control.WorkManagement.Worker.ShowTelemetryPontual = showTelemetryPontual;
         }
     }
 
@@ -1075,9 +1073,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowTelemetryContinuosSummarizedPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showTelemetryContinuosSummarized)
         {
-            control.WorkManagement.Worker.ShowTelemetryContinuosSummarized = newValueTg;
+            control.WorkManagement.Worker.ShowTelemetryContinuosSummarized = showTelemetryContinuosSummarized;
         }
     }
 
@@ -1100,9 +1098,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowTelemetryIntemittentSummarizedPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showTelemetryIntemittentSummarized)
         {
-            control.WorkManagement.Worker.ShowTelemetryIntemittentSummarized = newValueTg;
+            control.WorkManagement.Worker.ShowTelemetryIntemittentSummarized = showTelemetryIntemittentSummarized;
         }
     }
 
@@ -1125,9 +1123,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ShowTelemetryPontualSummarizedPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is bool showTelemetryPontualSummarized)
         {
-            control.WorkManagement.Worker.ShowTelemetryPontualSummarized = newValueTg;
+            control.WorkManagement.Worker.ShowTelemetryPontualSummarized = showTelemetryPontualSummarized;
         }
     }
 
@@ -1150,11 +1148,11 @@ public class WorkerManagementUI : MauiComponent
 
     private static void SimulationTypePropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is SimulationType newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is SimulationType simulationType)
         {
             // Routed to compose-then-redraw, the most expensive path, so frequent changes
             // recompose each time.
-            control.WorkManagement.Worker.SimulationType = newValueTg;
+            control.WorkManagement.Worker.SimulationType = simulationType;
         }
     }
 
@@ -1177,10 +1175,10 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ViewHeightPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double viewHeight)
         {
             // Triggers CalculateZoom in the router before the redraw.
-            control.WorkManagement.Worker.ViewHeight = newValueTg;
+            control.WorkManagement.Worker.ViewHeight = viewHeight;
         }
     }
 
@@ -1203,9 +1201,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ViewModePropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is ViewMode newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is ViewMode viewMode)
         {
-            control.WorkManagement.Worker.ViewMode = newValueTg;
+            control.WorkManagement.Worker.ViewMode = viewMode;
         }
     }
 
@@ -1228,9 +1226,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ViewOptionsPositionPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is ViewOptionsPosition newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is ViewOptionsPosition viewOptionsPosition)
         {
-            control.WorkManagement.Worker.ViewOptionsPosition = newValueTg;
+            control.WorkManagement.Worker.ViewOptionsPosition = viewOptionsPosition;
         }
     }
 
@@ -1253,9 +1251,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ViewWidthPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double viewWidth)
         {
-            control.WorkManagement.Worker.ViewWidth = newValueTg;
+            control.WorkManagement.Worker.ViewWidth = viewWidth;
         }
     }
 
@@ -1278,11 +1276,11 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ZoomPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double zoom)
         {
             // Forwarded as is. No clamp against ZoomInMax and ZoomOutMax is applied here, and
             // changing those limits only repaints; it does not re-check the current zoom.
-            control.WorkManagement.Worker.Zoom = newValueTg;
+            control.WorkManagement.Worker.Zoom = zoom;
         }
     }
 
@@ -1305,9 +1303,9 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ZoomInMaxPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double zoomInMax)
         {
-            control.WorkManagement.Worker.ZoomInMax = newValueTg;
+            control.WorkManagement.Worker.ZoomInMax = zoomInMax;
         }
     }
 
@@ -1330,10 +1328,10 @@ public class WorkerManagementUI : MauiComponent
 
     private static void ZoomOutMaxPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double newValueTg)
+        if (bindable is WorkerManagementUI control && oldValue != newValue && newValue is double zoomOutMax)
         {
             // Only a redraw follows, so a changed limit does not move the current zoom by itself.
-            control.WorkManagement.Worker.ZoomOutMax = newValueTg;
+            control.WorkManagement.Worker.ZoomOutMax = zoomOutMax;
         }
     }
 
@@ -1370,29 +1368,29 @@ public class WorkerManagementUI : MauiComponent
     {
         if (bindable is WorkerManagementUI control && oldValue != newValue)
         {
-            if (oldValue is WorkManagement oldValueTg && control != null)
+            if (oldValue is WorkManagement oldWorkManagement && control != null)
             {
                 // Each detach mirrors an attach below. Every handler added for the new worker must
                 // also be removed from the old one, or the old worker keeps redrawing this
                 // control.
-                oldValueTg.Worker.PropertyChanged -= control.Application_PropertyChanged;
+                oldWorkManagement.Worker.PropertyChanged -= control.Application_PropertyChanged;
 
-                if (oldValueTg.Worker.Shapes != null)
+                if (oldWorkManagement.Worker.Shapes != null)
                 {
-                    foreach (var item in oldValueTg.Worker.Shapes)
+                    foreach (var item in oldWorkManagement.Worker.Shapes)
                         item.PropertyChanged -= control.Application_PropertyChanged;
                 }
             }
 
-            if (newValue is WorkManagement newValueTg && control != null)
+            if (newValue is WorkManagement newWorkManagement && control != null)
             {
-                newValueTg.Worker.PropertyChanged += control.Application_PropertyChanged;
+                newWorkManagement.Worker.PropertyChanged += control.Application_PropertyChanged;
 
-                if (newValueTg.Worker.Shapes != null)
+                if (newWorkManagement.Worker.Shapes != null)
                 {
                     // Only shapes already in the new worker are hooked. Shapes added later are
                     // hooked by the shape collection callbacks.
-                    foreach (var item in newValueTg.Worker.Shapes)
+                    foreach (var item in newWorkManagement.Worker.Shapes)
                         item.PropertyChanged += control.Application_PropertyChanged;
                 }
             }
@@ -1601,13 +1599,12 @@ public class WorkerManagementUI : MauiComponent
             WorkManagement.ChangeDeviceWorkingPosition();
             WorkManagement.TryRedraw();
         }
-        // Heading recomputes the position and then invalidates through DoublePrecisionComponent
-        // instead of calling TryRedraw. The cast throws InvalidCastException if WorkManagement is
-        // ever assigned an instance that is not a DoublePrecisionComponent.
+        // Heading recomputes the position and then invalidates the drawing instead of calling
+        // TryRedraw.
         if (e.PropertyName == nameof(ShapeGraph.Heading))
         {
             WorkManagement.ChangeDeviceWorkingPosition();
-            ((DoublePrecisionComponent)WorkManagement).InvalidateDraw();
+            WorkManagement.InvalidateDraw();
         }
     }
 
