@@ -23,9 +23,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
 			// The control creates and owns this dashboard for its whole lifetime. Every bindable
 			// property below only copies its value into it, and drawing is left to the base class
 			// through BareComponent.
-			dashboard = new Dashboard(new SkiaSinglePrecisionScreenFactory(), new SkiaImageFactory())
-			{
-			};
+			dashboard = new Dashboard(new SkiaSinglePrecisionScreenFactory(), new SkiaImageFactory());
 			// Black is set here as the default. A host can still override it, because assigning
 			// BackgroundColor later replaces this value.
 			BackgroundColor = Colors.Black;

@@ -8,7 +8,7 @@ using Solribex.Drawing.Presentation;
 using Solribex.Drawing.Presentation.Maui;
 using Solribex.Mathematics.Model.Drawing;
 using Color = Microsoft.Maui.Graphics.Color;
-using MauiSolribexColor = Solribex.Mathematics.Model.Drawing.Color;
+using SolribexColor = Solribex.Mathematics.Model.Drawing.Color;
 using Component = Solribex.Drawing.Presentation.Component;
 
 namespace Solribex.Apresentacao.Graficos.Maui
@@ -21,11 +21,11 @@ namespace Solribex.Apresentacao.Graficos.Maui
     public class TankSpreaderUI : MauiComponent
     {
         private readonly TankSpreader tankSpreader;
-        private static readonly MauiSolribexColor DefaultColorTankUp = new(255, 255, 255);
-        private static readonly MauiSolribexColor DefaultColorTankCenter = new(120, 151, 32);
-        private static readonly MauiSolribexColor DefaultColorTankDown = new(255, 255, 255);
+        private static readonly SolribexColor DefaultColorTankUp = new(255, 255, 255);
+        private static readonly SolribexColor DefaultColorTankCenter = new(120, 151, 32);
+        private static readonly SolribexColor DefaultColorTankDown = new(255, 255, 255);
 
-        private static readonly MauiSolribexColor DefaultColorText = new(50, 50, 50);
+        private static readonly SolribexColor DefaultColorText = new(50, 50, 50);
         public TankSpreaderUI() : base(isScrollView: false)
         {
             // The control starts from these colours and arguments, not from the bindable property
@@ -135,14 +135,14 @@ namespace Solribex.Apresentacao.Graficos.Maui
         public static BindableProperty TankColorProperty =
             BindableProperty.Create(
                 nameof(TankColor),
-                typeof(Microsoft.Maui.Graphics.Color),
+                typeof(Color),
                 typeof(TankSpreaderUI),
                 defaultBindingMode: BindingMode.TwoWay,
                 propertyChanged: OnTankColorChanged);
 
         public Color TankColor
         {
-            get => (Microsoft.Maui.Graphics.Color)GetValue(TankColorProperty);
+            get => (Color)GetValue(TankColorProperty);
             set
             {
                 if (!Equals(TankColor, value))
@@ -175,7 +175,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             // MAUI channels run from 0 to 1, and scaling by 255 then truncating gives an int
             // channel. For example, 0.5 becomes 127 and 1.0 becomes 255. The first argument is
             // alpha, unlike the three-argument defaults above.
-            control.tankSpreader.TankColor = new Solribex.Mathematics.Model.Drawing.Color(
+            control.tankSpreader.TankColor = new SolribexColor(
                 (int)(color.Alpha * 255),
                 (int)(color.Red * 255),
                 (int)(color.Green * 255),
@@ -399,14 +399,14 @@ namespace Solribex.Apresentacao.Graficos.Maui
         public static BindableProperty TankUpColorProperty =
             BindableProperty.Create(
                 nameof(TankUpColor),
-                typeof(Microsoft.Maui.Graphics.Color),
+                typeof(Color),
                 typeof(TankSpreaderUI),
                 defaultBindingMode: BindingMode.TwoWay,
                 propertyChanged: OnTankUpColorChanged);
 
         public Color TankUpColor
         {
-            get => (Microsoft.Maui.Graphics.Color)GetValue(TankUpColorProperty);
+            get => (Color)GetValue(TankUpColorProperty);
             set
             {
                 if (!Equals(TankUpColor, value))
@@ -435,7 +435,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             }
 
             // Same 0 to 1 to 0 to 255 truncation as TankColor, in alpha, red, green, blue order.
-            control.tankSpreader.TankUpColor = new Solribex.Mathematics.Model.Drawing.Color(
+            control.tankSpreader.TankUpColor = new SolribexColor(
                 (int)(color.Alpha * 255),
                 (int)(color.Red * 255),
                 (int)(color.Green * 255),
@@ -446,14 +446,14 @@ namespace Solribex.Apresentacao.Graficos.Maui
         public static BindableProperty TankDownColorProperty =
             BindableProperty.Create(
                 nameof(TankDownColor),
-                typeof(Microsoft.Maui.Graphics.Color),
+                typeof(Color),
                 typeof(TankSpreaderUI),
                 defaultBindingMode: BindingMode.TwoWay,
                 propertyChanged: OnTankDownColorChanged);
 
         public Color TankDownColor
         {
-            get => (Microsoft.Maui.Graphics.Color)GetValue(TankDownColorProperty);
+            get => (Color)GetValue(TankDownColorProperty);
             set
             {
                 if (!Equals(TankDownColor, value))
@@ -481,7 +481,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 return;
             }
 
-            control.tankSpreader.TankDownColor = new Solribex.Mathematics.Model.Drawing.Color(
+            control.tankSpreader.TankDownColor = new SolribexColor(
                 (int)(color.Alpha * 255),
                 (int)(color.Red * 255),
                 (int)(color.Green * 255),
@@ -496,17 +496,17 @@ namespace Solribex.Apresentacao.Graficos.Maui
         public static BindableProperty TextColorProperty =
             BindableProperty.Create(
                 "TextColor",
-                typeof(Microsoft.Maui.Graphics.Color),
+                typeof(Color),
                 typeof(TankSpreaderUI),
                 defaultBindingMode: BindingMode.OneWayToSource,
-                propertyChanged: OnTankTextColorChanged);
+                propertyChanged: OnTextColorChanged);
 
         /// <summary>
         /// Like TextSize, this sets both label colours and is never updated from tankSpreader.
         /// </summary>
         public Color TextColor
         {
-            get => (Microsoft.Maui.Graphics.Color)GetValue(TextColorProperty);
+            get => (Color)GetValue(TextColorProperty);
             set
             {
                 if (!Equals(TextColor, value))
@@ -517,7 +517,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             }
         }
 
-        private static void OnTankTextColorChanged(BindableObject bindableObject, object oldValue, object newValue)
+        private static void OnTextColorChanged(BindableObject bindableObject, object oldValue, object newValue)
         {
             if (bindableObject is not TankSpreaderUI control)
             {
@@ -536,12 +536,12 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
             // A separate Color instance is built for each label, so the two labels are not handed
             // the same object.
-            control.tankSpreader.TextUpColor = new Solribex.Mathematics.Model.Drawing.Color(
+            control.tankSpreader.TextUpColor = new SolribexColor(
                 (int)(color.Alpha * 255),
                 (int)(color.Red * 255),
                 (int)(color.Green * 255),
                 (int)(color.Blue * 255));
-            control.tankSpreader.TextDownColor = new Solribex.Mathematics.Model.Drawing.Color(
+            control.tankSpreader.TextDownColor = new SolribexColor(
                 (int)(color.Alpha * 255),
                 (int)(color.Red * 255),
                 (int)(color.Green * 255),
@@ -553,14 +553,14 @@ namespace Solribex.Apresentacao.Graficos.Maui
         public static BindableProperty TextUpColorProperty =
             BindableProperty.Create(
                 nameof(TextUpColor),
-                typeof(Microsoft.Maui.Graphics.Color),
+                typeof(Color),
                 typeof(TankSpreaderUI),
                 defaultBindingMode: BindingMode.TwoWay,
                 propertyChanged: OnTextUpColorChanged);
 
         public Color TextUpColor
         {
-            get => (Microsoft.Maui.Graphics.Color)GetValue(TextUpColorProperty);
+            get => (Color)GetValue(TextUpColorProperty);
             set
             {
                 if (!Equals(TextUpColor, value))
@@ -588,7 +588,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 return;
             }
 
-            control.tankSpreader.TextUpColor = new Solribex.Mathematics.Model.Drawing.Color(
+            control.tankSpreader.TextUpColor = new SolribexColor(
                 (int)(color.Alpha * 255),
                 (int)(color.Red * 255),
                 (int)(color.Green * 255),
@@ -599,14 +599,14 @@ namespace Solribex.Apresentacao.Graficos.Maui
         public static BindableProperty TextDownColorProperty =
             BindableProperty.Create(
                 nameof(TextDownColor),
-                typeof(Microsoft.Maui.Graphics.Color),
+                typeof(Color),
                 typeof(TankSpreaderUI),
                 defaultBindingMode: BindingMode.TwoWay,
                 propertyChanged: OnTextDownColorChanged);
 
         public Color TextDownColor
         {
-            get => (Microsoft.Maui.Graphics.Color)GetValue(TextDownColorProperty);
+            get => (Color)GetValue(TextDownColorProperty);
             set
             {
                 if (!Equals(TextDownColor, value))
@@ -634,7 +634,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 return;
             }
 
-            control.tankSpreader.TextDownColor = new Solribex.Mathematics.Model.Drawing.Color(
+            control.tankSpreader.TextDownColor = new SolribexColor(
                 (int)(color.Alpha * 255),
                 (int)(color.Red * 255),
                 (int)(color.Green * 255),
@@ -663,7 +663,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             }
             else if (e.PropertyName == nameof(TankColor))
             {
-                TankColor = new Microsoft.Maui.Graphics.Color(
+                TankColor = new Color(
                     tankSpreader.TankColor.Red,
                     tankSpreader.TankColor.Green,
                     tankSpreader.TankColor.Blue,
@@ -687,7 +687,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             }
             else if (e.PropertyName == nameof(TankUpColor))
             {
-                TankUpColor = new Microsoft.Maui.Graphics.Color(
+                TankUpColor = new Color(
                     tankSpreader.TankUpColor.Red,
                     tankSpreader.TankUpColor.Green,
                     tankSpreader.TankUpColor.Blue,
@@ -695,7 +695,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             }
             else if (e.PropertyName == nameof(TankDownColor))
             {
-                TankDownColor = new Microsoft.Maui.Graphics.Color(
+                TankDownColor = new Color(
                     tankSpreader.TankDownColor.Red,
                     tankSpreader.TankDownColor.Green,
                     tankSpreader.TankDownColor.Blue,
@@ -703,7 +703,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             }
             else if (e.PropertyName == nameof(TextUpColor))
             {
-                TextUpColor = new Microsoft.Maui.Graphics.Color(
+                TextUpColor = new Color(
                     tankSpreader.TextUpColor.Red,
                     tankSpreader.TextUpColor.Green,
                     tankSpreader.TextUpColor.Blue,
@@ -711,7 +711,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             }
             else if (e.PropertyName == nameof(TextDownColor))
             {
-                TextDownColor = new Microsoft.Maui.Graphics.Color(
+                TextDownColor = new Color(
                     tankSpreader.TextDownColor.Red,
                     tankSpreader.TextDownColor.Green,
                     tankSpreader.TextDownColor.Blue,
