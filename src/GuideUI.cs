@@ -194,26 +194,23 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 {
                     Collection<Position2D> geoPosition = new();
 
-                    Position2D position;
                     foreach (var ponto in pontos)
                     {
                         // Shape points are stored as X = longitude, Y = latitude, so Y goes in as
                         // the latitude argument and X as the longitude. Swapping them moves every
                         // imported point to a different place on the map.
-                        position = new Position2D(new ArcDegree(ponto.Y), new ArcDegree(ponto.X));
-                        geoPosition.Add(position);
+                        geoPosition.Add(new Position2D(new ArcDegree(ponto.Y), new ArcDegree(ponto.X)));
                     }
 
-                    // The extent is measured in metres on both axes. "l" and "baixo" are the
-                    // minimum longitude and latitude, while "largura" and "altura" are the
-                    // maximums, not widths. The span on each axis is max minus min.
-                    double l = geoPosition.Min(x => x.Longitude.Metre.Value);
-                    double largura = geoPosition.Max(x => x.Longitude.Metre.Value);
-                    double baixo = geoPosition.Min(y => y.Latitude.Metre.Value);
-                    double altura = geoPosition.Max(y => y.Latitude.Metre.Value);
+                    // The extent is measured in metres on both axes. The span on each axis is
+                    // max minus min.
+                    double longitudeMinima = geoPosition.Min(x => x.Longitude.Metre.Value);
+                    double longitudeMaxima = geoPosition.Max(x => x.Longitude.Metre.Value);
+                    double latitudeMinima = geoPosition.Min(y => y.Latitude.Metre.Value);
+                    double latitudeMaxima = geoPosition.Max(y => y.Latitude.Metre.Value);
                     // The longer span sets the point size. With a single point, or with all points
                     // on one spot, both spans are zero, and the size comes out as zero.
-                    double maiorLado = Math.Max(largura - l, altura - baixo);
+                    double maiorLado = Math.Max(longitudeMaxima - longitudeMinima, latitudeMaxima - latitudeMinima);
 
                     float size;
                     // When the east–west span is the longer one, it is divided by the control
@@ -221,7 +218,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
                     // 400 m longitude span over a 200 px wide control gives 400 / 200 * 4 = 8.
                     // Before layout, Height and Width can be zero or negative, and the division
                     // then gives infinity or a negative size.
-                    if (largura - l > altura - baixo)
+                    if (longitudeMaxima - longitudeMinima > latitudeMaxima - latitudeMinima)
                     {
                         size = (float) (maiorLado / guide.Width * 4);
                     }
@@ -675,7 +672,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             // The scale change is not drawn by itself, so a redraw is forced right after it.
             guideLayers.CrearOuModificarEscala(width, height, thickness);
 
-            ((Solribex.Drawing.Presentation.SinglePrecisionComponent)guideLayers).InvalidateDraw();
+            guideLayers.InvalidateDraw();
         }
 
         /// <summary>

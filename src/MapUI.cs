@@ -29,7 +29,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
         /// Copies the vehicle position into a MAUI point, so callers get a snapshot rather than a
         /// live value.
         /// </summary>
-        public Microsoft.Maui.Graphics.Point VehiclePosition => new Microsoft.Maui.Graphics.Point(map.Vehicle.Position.X, map.Vehicle.Position.Y);
+        public Point VehiclePosition => new Point(map.Vehicle.Position.X, map.Vehicle.Position.Y);
 
         public SKColor GridColor
         {
@@ -108,7 +108,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
         /// </summary>
         public void ClearPoints() => map.Points.ClearPoints();
 
-        public void AddPoint(Microsoft.Maui.Graphics.Point point, SKColor color, double diameter)
+        public void AddPoint(Point point, SKColor color, double diameter)
         {
             map.Points.AddPoint(new Point2D(point.X, point.Y), color.ToVColor(), diameter);
         }

@@ -65,7 +65,7 @@ public class GuideUI : MauiComponent
         }
     }
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private Solribex.Apresentacao.Graficos.Guide.GuideComponent _guideComponent;
+    private GuideComponent _guideComponent;
 
     /// <summary>
     /// The default constructor builds a guide component with Skia screen and image factories,
