@@ -61,26 +61,26 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 		private static void GraficoXYPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var downloadButtonUI = bindable as GraficoXYUI;
+			var component = bindable as GraficoXYUI;
 			// Values are compared as boxed objects, so this is a reference check and not a value
 			// comparison.
-			if (downloadButtonUI is null || oldValue == newValue) return;
+			if (component is null || oldValue == newValue) return;
 
-			downloadButtonUI.OnPropertyChanged(nameof(GraficoXY));
+			component.OnPropertyChanged(nameof(GraficoXY));
 
 			// A chart bound after the data is otherwise blank. Replaying both buffers and the settings
 			// that were set draws existing data onto the new chart; a null chart has nothing to draw.
-			if (downloadButtonUI.GraficoXY is not GraficoXY graficoXY) return;
-			if(downloadButtonUI.ValuesToDrawList!=null)
-			  graficoXY.SetAndDrawValuesList(downloadButtonUI.ValuesToDrawList!);
-			if (downloadButtonUI.PointsToDrawList != null)
-				graficoXY.SetAndDrawPointsList(downloadButtonUI.PointsToDrawList);
-			if (downloadButtonUI.IsSet(ZoomProperty)) graficoXY.SetZoom(downloadButtonUI.Zoom);
-			if (downloadButtonUI.IsSet(WidthProperty)) graficoXY.SetWidth(downloadButtonUI.Width);
-			if (downloadButtonUI.IsSet(XLableProperty)) graficoXY.SetXAxisLabel(downloadButtonUI.XAxisLabel);
-			if (downloadButtonUI.IsSet(YLableProperty)) graficoXY.SetYAxisLabel(downloadButtonUI.YAxisLabel);
-			if (downloadButtonUI.IsSet(CentralizeInMediaModeProperty))
-				graficoXY.SetCentralizePointsMode(downloadButtonUI.CentralizeInMediaMode);
+			if (component.GraficoXY is not GraficoXY graficoXY) return;
+			if(component.ValuesToDrawList!=null)
+			  graficoXY.SetAndDrawValuesList(component.ValuesToDrawList!);
+			if (component.PointsToDrawList != null)
+				graficoXY.SetAndDrawPointsList(component.PointsToDrawList);
+			if (component.IsSet(ZoomProperty)) graficoXY.SetZoom(component.Zoom);
+			if (component.IsSet(WidthProperty)) graficoXY.SetWidth(component.Width);
+			if (component.IsSet(XLableProperty)) graficoXY.SetXAxisLabel(component.XAxisLabel);
+			if (component.IsSet(YLableProperty)) graficoXY.SetYAxisLabel(component.YAxisLabel);
+			if (component.IsSet(CentralizeInMediaModeProperty))
+				graficoXY.SetCentralizePointsMode(component.CentralizeInMediaMode);
 
 		}
 
@@ -112,14 +112,14 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 		private static void ZoomPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var downloadButtonUI = bindable as GraficoXYUI;
-			if (downloadButtonUI is null || oldValue == newValue) return;
+			var component = bindable as GraficoXYUI;
+			if (component is null || oldValue == newValue) return;
 
-			downloadButtonUI.OnPropertyChanged(nameof(Zoom));
+			component.OnPropertyChanged(nameof(Zoom));
 
 			// The float cast holds because ZoomProperty is typed as float. Binding a different
 			// numeric type would throw here.
-			downloadButtonUI!.GraficoXY?.SetZoom((float)newValue);
+			component!.GraficoXY?.SetZoom((float)newValue);
 
 		}
 
@@ -151,12 +151,12 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 		private static void WidthPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var downloadButtonUI = bindable as GraficoXYUI;
-			if (downloadButtonUI is null || oldValue == newValue) return;
+			var component = bindable as GraficoXYUI;
+			if (component is null || oldValue == newValue) return;
 
-			downloadButtonUI.OnPropertyChanged(nameof(Width));
+			component.OnPropertyChanged(nameof(Width));
 
-			downloadButtonUI!.GraficoXY?.SetWidth((float)newValue);
+			component!.GraficoXY?.SetWidth((float)newValue);
 
 		}
 
@@ -188,12 +188,12 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 		private static void XAxisLabelPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var downloadButtonUI = bindable as GraficoXYUI;
-			if (downloadButtonUI is null || oldValue == newValue) return;
+			var component = bindable as GraficoXYUI;
+			if (component is null || oldValue == newValue) return;
 
-			downloadButtonUI.OnPropertyChanged(nameof(XAxisLabel));
+			component.OnPropertyChanged(nameof(XAxisLabel));
 
-			downloadButtonUI!.GraficoXY?.SetXAxisLabel((string)newValue);
+			component!.GraficoXY?.SetXAxisLabel((string)newValue);
 
 		}
 
@@ -225,12 +225,12 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 		private static void YAxisLabelPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var downloadButtonUI = bindable as GraficoXYUI;
-			if (downloadButtonUI is null || oldValue == newValue) return;
+			var component = bindable as GraficoXYUI;
+			if (component is null || oldValue == newValue) return;
 
-			downloadButtonUI.OnPropertyChanged(nameof(YAxisLabel));
+			component.OnPropertyChanged(nameof(YAxisLabel));
 
-			downloadButtonUI!.GraficoXY?.SetYAxisLabel((string)newValue);
+			component!.GraficoXY?.SetYAxisLabel((string)newValue);
 
 		}
 
@@ -263,32 +263,32 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 		private static void ValuesToDrawListPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var downloadButtonUI = bindable as GraficoXYUI;
-			if (downloadButtonUI is null || oldValue == newValue) return;
+			var component = bindable as GraficoXYUI;
+			if (component is null || oldValue == newValue) return;
 
 			// The old buffer is detached first. Without this, a replaced buffer would keep
 			// redrawing this chart with the current ValuesToDrawList every time it changes, and
 			// the control would stay referenced by that buffer.
 			if(oldValue is INotifyPropertyChanged oldNotifyPropertyChanged)
-			  oldNotifyPropertyChanged.PropertyChanged -= downloadButtonUI.NotifyPropertyChanged_PropertyChanged;
+			  oldNotifyPropertyChanged.PropertyChanged -= component.NotifyPropertyChanged_PropertyChanged;
 
-			downloadButtonUI.OnPropertyChanged(nameof(ValuesToDrawList));
+			component.OnPropertyChanged(nameof(ValuesToDrawList));
 
 			// Only buffers that implement INotifyPropertyChanged trigger live redraws. Any other
 			// buffer is drawn once, when it is assigned.
 			if (newValue is INotifyPropertyChanged newNotifyPropertyChanged)
-				 newNotifyPropertyChanged.PropertyChanged += downloadButtonUI.NotifyPropertyChanged_PropertyChanged;
+				 newNotifyPropertyChanged.PropertyChanged += component.NotifyPropertyChanged_PropertyChanged;
 
 			// Guards against a null chart, which is possible because GraficoXY is bindable and
 			// TwoWay. The subscription above is still kept, so the next chart assignment replays
 			// the data.
-			if (downloadButtonUI!.GraficoXY == null)  
+			if (component!.GraficoXY == null)  
 			{
 				return;
 			}
 
 			// A null buffer is still passed on, so clearing the binding reaches the chart as null.
-			downloadButtonUI.GraficoXY.SetAndDrawValuesList((CircularBuffer<float>)newValue);
+			component.GraficoXY.SetAndDrawValuesList((CircularBuffer<float>)newValue);
 		}
 		
 
@@ -319,23 +319,23 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 		private static void PointsToDrawListPropertyChanged(BindableObject bindable, object oldValue, object newValue)
 		{
-			var downloadButtonUI = bindable as GraficoXYUI;
-			if (downloadButtonUI is null || oldValue == newValue) return;
+			var component = bindable as GraficoXYUI;
+			if (component is null || oldValue == newValue) return;
 
 
 			// Same detach-then-attach order as the value buffer, using the handler for points, so
 			// each buffer drives only its own redraw.
 			if (oldValue is INotifyPropertyChanged oldNotifyPropertyChanged)
-				oldNotifyPropertyChanged.PropertyChanged -= downloadButtonUI.NotifyPropertyChangedPoints_PropertyChanged;
+				oldNotifyPropertyChanged.PropertyChanged -= component.NotifyPropertyChangedPoints_PropertyChanged;
 
-			downloadButtonUI.OnPropertyChanged(nameof(PointsToDrawList));
+			component.OnPropertyChanged(nameof(PointsToDrawList));
 
 			if (newValue is INotifyPropertyChanged newNotifyPropertyChanged)
-				newNotifyPropertyChanged.PropertyChanged += downloadButtonUI.NotifyPropertyChangedPoints_PropertyChanged;
+				newNotifyPropertyChanged.PropertyChanged += component.NotifyPropertyChangedPoints_PropertyChanged;
 
-			if (downloadButtonUI!.GraficoXY != null)
+			if (component!.GraficoXY != null)
 			{
-				downloadButtonUI.GraficoXY.SetAndDrawPointsList((CircularBuffer<Point2D>)newValue);
+				component.GraficoXY.SetAndDrawPointsList((CircularBuffer<Point2D>)newValue);
 			}
 		}
 
@@ -390,11 +390,11 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
 			// The pattern match fails for a null or foreign bindable, so the later null-forgiving
 			// operator is never reached with null.
-			if(bindable is not GraficoXYUI downloadButtonUI|| oldValue == newValue) return;
+			if(bindable is not GraficoXYUI component|| oldValue == newValue) return;
 
-			downloadButtonUI.OnPropertyChanged(nameof(CentralizeInMediaMode));
+			component.OnPropertyChanged(nameof(CentralizeInMediaMode));
 
-			downloadButtonUI!.GraficoXY?.SetCentralizePointsMode((CentralizeInMediaMode)newValue);
+			component!.GraficoXY?.SetCentralizePointsMode((CentralizeInMediaMode)newValue);
 
 		}
 	}

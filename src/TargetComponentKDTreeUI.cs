@@ -32,7 +32,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             // circles.
             zoomFactorIndex = zoomFactors.Length - 1;
             // The drawing component must exist before PositionsToDrawList is assigned below. That
-            // assignment runs ValuesToDrawListPropertyChanged, which calls into
+            // assignment runs PositionsToDrawListPropertyChanged, which calls into
             // TargetComponentKdTree without a null check.
             TargetComponentKdTree = new TargetComponentKDTree(new SkiaDoublePrecisionScreenFactory(), NumberOfCircles,
                 PointRadius, CrossVisible);
@@ -220,7 +220,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             component.OnPropertyChanged(nameof(TargetComponentKdTree));
         }
 
-        private static void ValuesToDrawListPropertyChanged(BindableObject bindable, object oldValue, object? newValue)
+        private static void PositionsToDrawListPropertyChanged(BindableObject bindable, object oldValue, object? newValue)
         {
             if (bindable is not TargetComponentKDTreeUI component || oldValue == newValue)
             {
@@ -291,7 +291,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
         public static readonly BindableProperty PositionsToDrawListProperty = BindableProperty.Create(
             nameof(PositionsToDrawList),
             typeof(ObservableCollection<Position2D>), typeof(ObservableCollection<Position2D>), null,
-            propertyChanged: ValuesToDrawListPropertyChanged);
+            propertyChanged: PositionsToDrawListPropertyChanged);
 
         /// <summary>
         /// Quantidade de pontos no intervalo de alcance

@@ -126,7 +126,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
         public static readonly BindableProperty PositionsToDrawListProperty = BindableProperty.Create(
             nameof(PositionsToDrawList),
             typeof(ObservableCollection<Position2D>), typeof(ObservableCollection<Position2D>), null,
-            propertyChanged: ValuesToDrawListPropertyChanged);
+            propertyChanged: PositionsToDrawListPropertyChanged);
 
         public ObservableCollection<Position2D> PositionsToDrawList
         {
@@ -266,7 +266,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             component.OnPropertyChanged(nameof(TargetComponent));
         }
 
-        private static void ValuesToDrawListPropertyChanged(BindableObject bindable, object oldValue, object? newValue)
+        private static void PositionsToDrawListPropertyChanged(BindableObject bindable, object oldValue, object? newValue)
         {
             if (bindable is not TargetComponentUI component || oldValue == newValue)
             {
