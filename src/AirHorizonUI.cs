@@ -47,7 +47,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 if (MaxPitch == value)
                     return;
                 // Degrees widen to Double without loss before they are wrapped in an ArcDegree.
-                airHorizon.MaxPitch = new ArcDegree((Double)value);
+                airHorizon.MaxPitch = new ArcDegree(value);
                 // The order matters: state is updated first, then the repaint is requested, then
                 // listeners are notified. A listener that reads the property back therefore
                 // already sees the new value.
@@ -89,7 +89,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             {
                 if (Pitch == value)
                     return;
-                airHorizon.Pitch = new ArcDegree((Double)value);
+                airHorizon.Pitch = new ArcDegree(value);
                 InvalidateSurface();
                 OnPropertyChanged(nameof(Pitch));
             }
@@ -102,7 +102,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             {
                 if (Roll == value)
                     return;
-                airHorizon.Roll = new ArcDegree((Double)value);
+                airHorizon.Roll = new ArcDegree(value);
                 InvalidateSurface();
                 OnPropertyChanged(nameof(Roll));
             }

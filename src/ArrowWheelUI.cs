@@ -47,7 +47,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
                 // NaN always repaints and notifies.
                 if (Roll == value)
                     return;
-                arrowWheel.Heading = new ArcDegree((Double)value);
+                arrowWheel.Heading = new ArcDegree(value);
                 InvalidateSurface();
                 OnPropertyChanged(nameof(Roll));
             }

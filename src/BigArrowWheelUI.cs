@@ -46,7 +46,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
             {
                 if (Roll == value)
                     return;
-                bigArrowWheel.Heading = new ArcDegree((Double)value);
+                bigArrowWheel.Heading = new ArcDegree(value);
                 InvalidateSurface();
                 OnPropertyChanged(nameof(Roll));
             }

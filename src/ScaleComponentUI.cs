@@ -82,7 +82,7 @@ namespace Solribex.Apresentacao.Graficos.Maui
 
         protected override Component BareComponent => scaleComponent;
 
-        private static new void FontSizePropertyChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void FontSizePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             // The values come in boxed, so this compares references: two boxes holding the same
             // float still count as different and are passed on.
@@ -90,12 +90,12 @@ namespace Solribex.Apresentacao.Graficos.Maui
             control.scaleComponent.SetFontSize((float)newValue);
         }
 
-        private static new void ScaleWidthPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void ScaleWidthPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (bindable is not ScaleComponentUI control || oldValue == newValue) return;
             control.scaleComponent.SetScaleWidth((float)newValue);
         }
-        private static new void ScaleHeightPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+        private static void ScaleHeightPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             if (bindable is not ScaleComponentUI control || oldValue == newValue) return;
             control.scaleComponent.SetScaleHeight((float)newValue);

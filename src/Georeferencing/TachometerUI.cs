@@ -62,7 +62,7 @@ public class TachometerUI : MauiComponent
         }
     }
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private Solribex.Apresentacao.Graficos.Georeferencing.TachometerComponent _tachometerComponent;
+    private TachometerComponent _tachometerComponent;
 
     /// <summary>
     /// The default constructor uses a single-precision Skia screen factory and no OpenGL.
@@ -123,16 +123,16 @@ public class TachometerUI : MauiComponent
     /// </summary>
     private static void PercentagePropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is not TachometerUI guide)
+        if (bindable is not TachometerUI control)
             return;
 
-        if (guide.TachometerComponent is null)
+        if (control.TachometerComponent is null)
         {
             return;
         }
-        guide.TachometerComponent.SetPointerValor((float)newValue);
+        control.TachometerComponent.SetPointerValor((float)newValue);
 
-        guide.OnPropertyChanged(nameof(Percentage));
+        control.OnPropertyChanged(nameof(Percentage));
     }
 
     /// <summary>
@@ -141,16 +141,16 @@ public class TachometerUI : MauiComponent
     /// </summary>
     private static void MinLimitPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is not TachometerUI guide)
+        if (bindable is not TachometerUI control)
             return;
 
-        if (guide.TachometerComponent is null)
+        if (control.TachometerComponent is null)
         {
             return;
         }
-        guide.TachometerComponent.SetMinLimit((float)newValue);
+        control.TachometerComponent.SetMinLimit((float)newValue);
 
-        guide.OnPropertyChanged(nameof(MinLimit));
+        control.OnPropertyChanged(nameof(MinLimit));
     }
 
     /// <summary>
@@ -158,15 +158,15 @@ public class TachometerUI : MauiComponent
     /// </summary>
     private static void MaxLimitPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is not TachometerUI guide)
+        if (bindable is not TachometerUI control)
             return;
 
-        if (guide.TachometerComponent is null)
+        if (control.TachometerComponent is null)
         {
             return;
         }
-        guide.TachometerComponent.SetMaxLimit((float)newValue);
+        control.TachometerComponent.SetMaxLimit((float)newValue);
 
-        guide.OnPropertyChanged(nameof(MaxLimit));
+        control.OnPropertyChanged(nameof(MaxLimit));
     }
 }

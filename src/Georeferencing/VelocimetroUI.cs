@@ -57,7 +57,7 @@ public class VelocimetroUI : MauiComponent
         }
     }
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-    private Solribex.Apresentacao.Graficos.Georeferencing.VelocimetroComponent _velocimetroComponent;
+    private VelocimetroComponent _velocimetroComponent;
 
     /// <summary>
     /// The component gets the same 80 and 10 as the bindable defaults, because property-changed
@@ -121,12 +121,12 @@ public class VelocimetroUI : MauiComponent
 
     private static void VelocidadeAtualPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is not VelocimetroUI guide)
+        if (bindable is not VelocimetroUI control)
             return;
 
         // With no component, the value is kept in the property only, and this notification is not
         // raised.
-        if (guide.VelocimetroComponent is null)
+        if (control.VelocimetroComponent is null)
         {
             return;
         }
@@ -139,48 +139,48 @@ public class VelocimetroUI : MauiComponent
         {
             velocidade = 0;
         }
-        else if (velocidade > guide.VelocidadeMinima + guide.VelocidadeMaxima)
+        else if (velocidade > control.VelocidadeMinima + control.VelocidadeMaxima)
         {
-            velocidade = guide.VelocidadeMinima + guide.VelocidadeMaxima;
+            velocidade = control.VelocidadeMinima + control.VelocidadeMaxima;
         }
 
         // Only the rounded and clamped value reaches the component. The bindable property keeps
         // the raw value.
-        guide.VelocimetroComponent.SetVelocidadAtual(velocidade);
+        control.VelocimetroComponent.SetVelocidadAtual(velocidade);
 
-        guide.OnPropertyChanged(nameof(VelocidadeAtual));
+        control.OnPropertyChanged(nameof(VelocidadeAtual));
     }
 
     private static void VelocidadeMinimaPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is not VelocimetroUI guide || oldValue == newValue)
+        if (bindable is not VelocimetroUI control || oldValue == newValue)
             return;
 
-        if (guide.VelocimetroComponent is null)
+        if (control.VelocimetroComponent is null)
         {
             return;
         }
 
         // The component holds an int, so the value is rounded half to even, for example 10.5
         // becomes 10.
-        guide.VelocimetroComponent.VelocidadeMinima = (int)Math.Round((float)newValue);
+        control.VelocimetroComponent.VelocidadeMinima = (int)Math.Round((float)newValue);
 
-        guide.OnPropertyChanged(nameof(VelocidadeMinima));
+        control.OnPropertyChanged(nameof(VelocidadeMinima));
     }
 
     private static void VelocidadeMaximaPropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        if (bindable is not VelocimetroUI guide || oldValue == newValue)
+        if (bindable is not VelocimetroUI control || oldValue == newValue)
             return;
 
-        if (guide.VelocimetroComponent is null)
+        if (control.VelocimetroComponent is null)
         {
             return;
         }
         // The value is rounded to an int the same way as the minimum. Changing it does not
         // re-clamp the current speed already sent to the component.
-        guide.VelocimetroComponent.VelocidadeMaxima = (int)Math.Round((float)newValue);
+        control.VelocimetroComponent.VelocidadeMaxima = (int)Math.Round((float)newValue);
 
-        guide.OnPropertyChanged(nameof(VelocidadeMaxima));
+        control.OnPropertyChanged(nameof(VelocidadeMaxima));
     }
 }
