@@ -67,7 +67,7 @@ Save(tank, "TankSpreaderUI");
 
 // A field and its guidance lines, each shape map a layer; the field is recoloured.
 var shapeGuide = Sized(new Solribex.Apresentacao.Graficos.Maui.Guide.GuideUI { BackgroundColor = Colors.White });
-shapeGuide.ShapeMaps = new System.Collections.ObjectModel.ObservableCollection<ShapeMap>();
+shapeGuide.ShapeMaps = new ObservableCollection<ShapeMap>();
 shapeGuide.ShapeMaps.Add(new ShapeMap(new PolygonShape(new Polygon2D(
     new(-47.060, -22.010), new(-47.040, -22.006), new(-47.036, -22.024), new(-47.058, -22.028)))));
 shapeGuide.ShapeMaps.Add(new ShapeMap(
@@ -143,9 +143,9 @@ readings.Add(30);
 Save(chart, "GraficoXYUI");
 
 // GNSS fixes scattered around a point, in metres north and east of it.
-static Solribex.Mathematics.Model.Geographic.Position2D Fix(double north, double east)
+static Position2D Fix(double north, double east)
 {
-    const double degreesPerMetre = 180 / (Math.PI * 6371000);
+    const double degreesPerMetre = 180 / (Math.PI * ArcDegree.EarthRadius);
     return new(new(-22.01 + north * degreesPerMetre), new(-47.05 + east * degreesPerMetre));
 }
 var target = Sized(new TargetComponentUI { NumberOfCircles = 4, TargetRadius = 2, PointRadius = 5 });

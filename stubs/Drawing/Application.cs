@@ -55,7 +55,7 @@ namespace Solribex.Drawing.Application.Screens.SinglePrecision
 
         float MeasureText(string text, Paint paint);
 
-        void DrawImage(Application.ImageWrapper image, Rectangle2D destination);
+        void DrawImage(ImageWrapper image, Rectangle2D destination);
 
         void Save();
 
