@@ -7,7 +7,6 @@ using Solribex.Apresentacao.Graficos.GeoWorker.WorkerSettings;
 using Solribex.Drawing.Application;
 using Solribex.Drawing.Engine.SkiaSharp;
 using Solribex.Drawing.Engine.SkiaSharp.Screens.DoublePrecision;
-using Solribex.Drawing.Presentation;
 using Solribex.Drawing.Presentation.Maui;
 using Solribex.Mathematics.Model.Drawing;
 using Solribex.Presentation.View;
